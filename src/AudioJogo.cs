@@ -44,7 +44,7 @@ public class AudioJogo : MonoBehaviour
         audioSource.Play();
     }
 
-    public void Tocar(string audio, int indiceFonte, bool ciclo)
+    public void Tocar(string audio, int indiceFonte, bool ciclo = false)
     {
         Tocar(audio, indiceFonte, ciclo, VOLUME_PADRAO);
     }

@@ -43,7 +43,7 @@ public class Jogador2 : MonoBehaviour
         this.StopAllCoroutines();
         // Particles only for values above 1, the speed every ramp returns to.
         if (valor > 1)
-            _jogador1.ecraJogo.MostrarParticulas(1);
+            _jogador1.ecraJogo.MostrarParticulas(1, sustento);
 
         StartCoroutine(AnimAcelerar(valor, tempo, sustento, 1));
     }

@@ -9,7 +9,6 @@
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using TesteControlador;
 using System.IO.Ports;
 using System.IO;
 using System.Text;

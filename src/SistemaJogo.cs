@@ -14,7 +14,6 @@ using System;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using TesteControlador;
 
 /// <summary>
 /// Sistema do nível/jogo

@@ -247,7 +247,7 @@ public class TesteSerial : MonoBehaviour
 	/// </summary>
 	/// <returns><c>true</c>, se variavel estiver premida, <c>false</c> caso contrario.</returns>
 	/// <param name="digital">Nome</param>
-	public static bool DigitalPremido(string digital, bool cliqueContinuo)
+	public static bool DigitalPremido(string digital, bool cliqueContinuo = false)
 	{
 		switch (digital) {
 		

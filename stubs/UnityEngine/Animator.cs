@@ -1,0 +1,33 @@
+/*
+ * Stand-in for Unity's Animator: it holds its parameters and the state that Play sets; nothing is
+ * drawn. StateMachineBehaviour is the base of the game's state scripts.
+ */
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        internal string nome;
+        public bool IsName(string name) => nome == name;
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public class Animator : Behaviour
+    {
+        private Dictionary<string, object> _parametros = new Dictionary<string, object>();
+        private string _estado = "";
+
+        public void SetBool(string name, bool value) => _parametros[name] = value;
+        public bool GetBool(string name) => _parametros.TryGetValue(name, out object v) && v is bool b && b;
+        public void SetTrigger(string name) => _parametros[name] = true;
+        public void SetInteger(string name, int value) => _parametros[name] = value;
+        public void SetFloat(string name, float value) => _parametros[name] = value;
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0) => _estado = stateName;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { nome = _estado };
+    }
+}
