@@ -1,8 +1,8 @@
 /*
  * Stand-in for the game's Unity scenes and prefabs, as code: the scenes in build order and the
  * prefabs under their Resources paths, each with just the objects and fields that the scripts look
- * up or bind, wired as the inspector would. Scenes that are not laid out yet hold only their
- * SistemaJogo with its level name.
+ * up or bind, wired as the inspector would. Each part of the game lays out its scenes in
+ * a file of its own: CenasMenus, CenasEditor, CenasVideo and CenasCorrida.
  */
 using System;
 using System.Linq;
@@ -12,19 +12,23 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static Inspector;
 
-static class Cenas
+static partial class Cenas
 {
     public static void Registar()
     {
         Resources.RegistarPrefab("Sistema/SISTEMA", Sistema);
+        PrefabsMenus();
+        PrefabsEditor();
+        PrefabsCorrida();
         SceneManager.RegistarCena("MenuInicial", MenuInicial);
-        foreach (var (cena, nivel) in new[]
-        {
-            ("MenuSelecaoMapa", "menuSelecaoMapa"), ("MenuSelFicha", "menuSelecaoFicha"), ("EditorPerguntas", "menuEditorPerguntas"),
-            ("Videotutoriais", "menuVideotutoriais"), ("menuVerifPartida", "menuVerifPartida"), ("menuControlosComando", "menuControlosComando"),
-            ("menuCreditos", "menuCreditos"),
-        })
-            SceneManager.RegistarCena(cena, () => NovoSistemaJogo(nivel));
+        SceneManager.RegistarCena("MenuSelecaoMapa", MenuSelecaoMapa);
+        SceneManager.RegistarCena("MenuSelFicha", MenuSelFicha);
+        SceneManager.RegistarCena("EditorPerguntas", EditorPerguntas);
+        SceneManager.RegistarCena("Videotutoriais", Videotutoriais);
+        SceneManager.RegistarCena("menuVerifPartida", MenuVerifPartida);
+        SceneManager.RegistarCena("menuControlosComando", MenuControlosComando);
+        SceneManager.RegistarCena("menuCreditos", MenuCreditos);
+        SceneManager.RegistarCena("1", Nivel);
     }
 
     /// <summary>
