@@ -41,7 +41,8 @@ public class Codificar : MonoBehaviour
                 // ToArray runs only after the writer, crypto stream and encryptor are disposed,
                 // because closing the CryptoStream writes the final padded block; ToArray still
                 // works on the closed MemoryStream.
-                return memoryStream.ToArray();
+                _encriptado = memoryStream.ToArray();
+                return _encriptado;
             }
         }
     }
