@@ -88,6 +88,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, int> _camadas = new Dictionary<string, int>
         {
             { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
+            { "EcraJogo1", 8 }, { "Cenario", 9 }, { "EcraJogo2", 10 },
         };
 
         internal static void DefinirCamada(string nome, int camada) => _camadas[nome] = camada;
@@ -97,6 +98,35 @@ namespace UnityEngine
     public static class Physics
     {
         private const int PASSOS_VARRIMENTO = 8;
+        private static HashSet<(Collider, Collider)> _sobrepostos = new HashSet<(Collider, Collider)>();
+
+        /// <summary>After each physics step, OnTriggerEnter on both objects when a body's collider comes to overlap a trigger.</summary>
+        internal static void VerificarGatilhos()
+        {
+            var ativos = Motor.vivos.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled).ToList();
+            var agora = new HashSet<(Collider, Collider)>();
+            foreach (Collider corpo in ativos.Where(c => !c.isTrigger && c.GetComponent<Rigidbody>() != null))
+                foreach (Collider gatilho in ativos.Where(c => c.isTrigger && Sobrepostos(c.bounds, corpo.bounds)))
+                    if (agora.Add((corpo, gatilho)) && !_sobrepostos.Contains((corpo, gatilho)))
+                    {
+                        AoEntrar(gatilho, corpo);
+                        AoEntrar(corpo, gatilho);
+                    }
+            _sobrepostos = agora;
+        }
+
+        private static bool Sobrepostos(Bounds a, Bounds b) =>
+            a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
+
+        private static void AoEntrar(Collider recetor, Collider outro)
+        {
+            foreach (MonoBehaviour m in recetor.GetComponents<MonoBehaviour>().Where(m => m.isActiveAndEnabled))
+            {
+                var metodo = Motor.Metodo(m.GetType(), "OnTriggerEnter", 1);
+                if (metodo != null)
+                    Motor.Chamar(m, metodo, new object[] { outro });
+            }
+        }
 
         public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask)
         {

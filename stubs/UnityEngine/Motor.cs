@@ -108,6 +108,7 @@ namespace UnityEngine
             for (_acumulado += DURACAO_QUADRO; _acumulado >= Time.fixedDeltaTime - 1e-6f; _acumulado -= Time.fixedDeltaTime)
             {
                 Todos("FixedUpdate");
+                Physics.VerificarGatilhos();
                 Retomar(c => c.espera is WaitForFixedUpdate);
             }
             Todos("Update");
