@@ -241,9 +241,9 @@ public class JogadorSelecao : MonoBehaviour
 
     private void PassarCor(int valor)
     {
-        // Only fires the colour carousel trigger; the colour itself changes in SelCor, which takes
-        // the same Esq and Dir names.
+        // Fires the colour carousel trigger and steps to the next colour no player holds.
         _animCores.SetTrigger(valor < 0 ? "Esq" : "Dir");
+        StartCoroutine(VerifCorEscolhida(valor));
     }
 
     public void SelCor(string direcao)
@@ -335,6 +335,7 @@ public class JogadorSelecao : MonoBehaviour
         _menuSelecaoFicha.cores[nvIndice].usada = true;
 
         _indiceCor = nvIndice;
+        _corSel = _menuSelecaoFicha.cores[nvIndice];
         Color32 nvCor = _menuSelecaoFicha.cores[nvIndice].cor;
         _tTNome.text = "<#" + ColorUtility.ToHtmlStringRGB(nvCor) + ">Jogador " + _nJogador;
 

@@ -107,6 +107,7 @@ static partial class Cenas
         comando.Com<Animator>();
         var janelaComando = comando.Com<Janela>("_nomeJanela", "Comando");
         Texto("Texto", comando.transform, "Comando ligado!");
+        BotaoDeMenu("BotaoControlos", comando.transform, "menuControlosComando", "Controlos");
         Definir(menuInicial, "_janelas", new[] { janelaOpcoes, janelaPrimeiraVez, janelaComando });
 
         GameObject ritmo = Objeto("Ritmo", menu.transform, true, typeof(RectTransform));
