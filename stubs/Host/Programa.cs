@@ -93,6 +93,8 @@ static class Programa
         {
             if (c is Graphic grafico)
                 linha += " cor #" + ColorUtility.ToHtmlStringRGBA(grafico.color);
+            if (c is Image imagem && imagem.sprite)
+                linha += " imagem " + imagem.sprite.name;
             if (c is TMP_Text texto)
                 linha += " \"" + texto.text.Replace("\n", "\\n") + "\"";
             if (c is TMP_InputField campo)

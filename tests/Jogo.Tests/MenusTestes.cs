@@ -1,0 +1,30 @@
+/*
+ * The way into a race: the map menu, the piece menu and the level scene that the chosen map names.
+ */
+using Xunit;
+
+public class MenusTestes
+{
+    [Fact]
+    public void MapaEFichasEscolhidosCarregamONivel()
+    {
+        string dados = Partida.NovosDados();
+        List<string> linhas = Partida.Correr(dados,
+            "clicar BotaoJogar", "esperar 0.5", "clicar Seguinte", "esperar 0.5", "clicar Seguinte", "esperar 0.5",
+            "clicar BotaoVoltas", "botao Submit", "esperar 0.5", "botao Submit", "esperar 0.5");
+        Assert.Equal(new[] { "Vulcão", "Floresta", "Vulcão" }, linhas.Where(l => l.StartsWith("texto: Titulo = ")).Select(l => l.Split('"')[1]));
+        Assert.Equal("texto: Voltas = \"2 voltas\"", linhas.Last(l => l.StartsWith("texto: Voltas")));
+        Assert.Contains("texto: Legenda = \"Matemáti...\"", linhas);
+        Assert.Equal(new[] { "cena carregada: MenuSelFicha", "cena carregada: 1" }, linhas.Where(l => l.StartsWith("cena carregada")).Skip(2));
+        Assert.Contains("PREFAS_JOGO=01;Matemática Base 1", File.ReadAllLines(Path.Combine(dados, "PlayerPrefs.txt")));
+    }
+
+    [Fact]
+    public void CorDeUmJogadorESaltadaPeloOutro()
+    {
+        List<string> linhas = Partida.Correr(Partida.NovosDados(),
+            "clicar BotaoJogar", "esperar 0.5", "botao Submit", "esperar 0.5", "tecla Alpha2", "esperar 0.3", "clicar CorAnterior1", "esperar 0.5");
+        Assert.Equal(new[] { "<#00FFFF>Jogador 1", "<#FF0000>Jogador 2", "<#00FF00>Jogador 1" },
+            linhas.Where(l => l.StartsWith("texto: Nome = ")).Select(l => l.Split('"')[1]));
+    }
+}
