@@ -404,7 +404,7 @@ public class Jogador : MonoBehaviour
         _movimBloqueadoSN = true;
         Vector3 newDestino = _fichaExemplo.position;
         newDestino.x = destino.position.x;
-        while (_fichaExemplo.position.x < destino.position.x + 0.4 || _fichaExemplo.position.x > destino.position.x - 0.4)
+        while (_fichaExemplo.position.x < destino.position.x - 0.4 || _fichaExemplo.position.x > destino.position.x + 0.4)
         {
             _fichaExemplo.position = Vector3.Lerp(_fichaExemplo.position, destino.position, 2 * Time.fixedDeltaTime);
             _fichaExemplo.LookAt(destino);

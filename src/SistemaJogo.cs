@@ -472,7 +472,7 @@ public class SistemaJogo : MonoBehaviour
             for (int i = 0; i < Mathf.Min(Jogador.jogadores.Count,3); i++)
             {
                 Jogador jogDaVez = Jogador.jogadores[i];
-                _imagensJogadorEcra[i].AtImagemJogador(lPocicâoJogadores.IndexOf(jogDaVez),"<#"+ColorUtility.ToHtmlStringRGB(lPocicâoJogadores[i].cor)+">Jogador " + jogDaVez.nJogador,jogDaVez.sEstatisticas);
+                _imagensJogadorEcra[i].AtImagemJogador(lPocicâoJogadores.IndexOf(jogDaVez),"<#"+ColorUtility.ToHtmlStringRGB(jogDaVez.cor)+">Jogador " + jogDaVez.nJogador,jogDaVez.sEstatisticas);
             }
             StartCoroutine(AnimFimJogo(mostrar));
         }
@@ -480,7 +480,8 @@ public class SistemaJogo : MonoBehaviour
 
     /// <summary>
     /// After one second, marks the end screen as visible (which from then on blocks opening the
-    /// pause), passes the player count to the animator and plays "VemTe"; two seconds later it
+    /// pause), passes the player count to the animator, plays "VemTe" and shows the winner caption
+    /// for the first player on the podium; two seconds later it
     /// plays "FicaTe".
     /// </summary>
     private System.Collections.IEnumerator AnimFimJogo(bool mostrar)
@@ -489,6 +490,7 @@ public class SistemaJogo : MonoBehaviour
         _fimJogoVisivel = mostrar;
         _animFimJogo.SetInteger("nJogadores",Jogador.jogadores.Count);
         _animFimJogo.SetTrigger("VemTe");
+        _leitorVideo.Mostrar(_meta.podio[0]);
 
         yield return new WaitForSeconds(2f);
         _animFimJogo.SetTrigger("FicaTe");

@@ -88,13 +88,15 @@ static class Programa
 
     private static void Mostrar(GameObject g, string margem)
     {
-        string linha = margem + g.name + (g.activeInHierarchy ? " (ativo)" : " (inativo)");
+        string linha = margem + g.name + (g.activeInHierarchy ? " (ativo)" : " (inativo)") + (g.transform is RectTransform ? "" : " em " + g.transform.position);
         foreach (Component c in g.GetComponents<Component>())
         {
             if (c is Graphic grafico)
                 linha += " cor #" + ColorUtility.ToHtmlStringRGBA(grafico.color);
             if (c is Image imagem && imagem.sprite)
                 linha += " imagem " + imagem.sprite.name;
+            if (c is Renderer desenho)
+                linha += " material #" + ColorUtility.ToHtmlStringRGBA(desenho.material.color);
             if (c is TMP_Text texto)
                 linha += " \"" + texto.text.Replace("\n", "\\n") + "\"";
             if (c is TMP_InputField campo)
