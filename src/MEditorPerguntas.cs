@@ -80,10 +80,11 @@ public class MEditorPerguntas : MonoBehaviour
         _nvPerguntaSN = nvPerguntaSN;
 
         // Each field in _objetosRespostas is filled from p.respostas by index, so p needs at least
-        // that many answers; field colours are left as they are.
+        // that many answers, and coloured right or wrong as its answer is.
         for (int i = 0; i < _objetosRespostas.Length; i++ )
         {
             _objetosRespostas[i].text = p.respostas[i].texto;
+            AlternarCores(_objetosRespostas[i], p.respostas[i].correta);
         }
     }
 
@@ -235,11 +236,12 @@ public class MEditorPerguntas : MonoBehaviour
                 respostas[1] = new Resposta(Random.Range(resultadoCerta - (resultadoCerta / 3), resultadoCerta + (resultadoCerta / 3)).ToString(), false);
                 respostas[2] = new Resposta(Random.Range(resultadoCerta - (resultadoCerta / 3), resultadoCerta + (resultadoCerta / 3)).ToString(), false);
 
-                _pergunta = new Pergunta(textoP, respostas);
-                
-                // The question is loaded as an existing one, so a later Gravar updates it with
-                // AtPergunta instead of adding it.
-                Mostrar(_pergunta, false);
+                _pergunta.texto = textoP;
+                _pergunta.respostas = respostas;
+
+                // The shown question takes the generated one, so a later Gravar adds it when it
+                // is new and updates it with AtPergunta otherwise.
+                Mostrar(_pergunta, _nvPerguntaSN);
                 break;
 
             case "AlternarNBinomio":

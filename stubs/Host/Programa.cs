@@ -57,7 +57,9 @@ static class Programa
                 Input.DefinirEixo(antesUltimo, float.Parse(ultimaPalavra, CultureInfo.InvariantCulture));
                 break;
             case "clicar":
-                if (!Encontrar(resto).GetComponent<Button>().Press())
+                int indice = 0;
+                bool comIndice = ultimo >= 0 && int.TryParse(ultimaPalavra, out indice);
+                if (!Encontrar(comIndice ? antesUltimo : resto, indice).GetComponent<Button>().Press())
                     Console.WriteLine("clicar: " + resto + " não responde");
                 break;
             case "escrever":
@@ -81,9 +83,9 @@ static class Programa
         Motor.Quadro();
     }
 
-    /// <summary>The live object with that name, an active one first.</summary>
-    private static GameObject Encontrar(string nome) =>
-        Motor.vivos.Where(g => g.name == nome).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault()
+    /// <summary>The live object with that name, active ones first, the n-th of them in the order made.</summary>
+    private static GameObject Encontrar(string nome, int n = 0) =>
+        Motor.vivos.Where(g => g.name == nome).OrderBy(g => g.activeInHierarchy ? 0 : 1).Skip(n).FirstOrDefault()
         ?? throw new ArgumentException("objeto não encontrado: " + nome);
 
     private static void Mostrar(GameObject g, string margem)
@@ -100,7 +102,7 @@ static class Programa
             if (c is TMP_Text texto)
                 linha += " \"" + texto.text.Replace("\n", "\\n") + "\"";
             if (c is TMP_InputField campo)
-                linha += " campo \"" + campo.text + "\"";
+                linha += " campo \"" + campo.text + "\" cor #" + ColorUtility.ToHtmlStringRGBA(campo.colors.normalColor);
             if (c is TMP_Dropdown lista && lista.options.Count > 0)
                 linha += " opção " + lista.value + " \"" + lista.options[lista.value].text + "\"";
         }

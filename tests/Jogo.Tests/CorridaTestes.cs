@@ -10,7 +10,7 @@ public class CorridaTestes
     private static string DadosComPerguntas(params string[] perguntas)
     {
         string dados = Partida.NovosDados();
-        File.WriteAllLines(Path.Combine(dados, "Recursos", "Narrados_P", "MatematicaBase1.nar"), perguntas.Prepend("Nome:Matemática Base 1"));
+        File.WriteAllLines(Path.Combine(dados, "Recursos", "Narrados_P", "matematicabase1.nar"), perguntas.Prepend("Nome:Matemática Base 1"));
         return dados;
     }
 
