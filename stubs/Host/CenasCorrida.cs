@@ -55,7 +55,7 @@ static partial class Cenas
     private static void Nivel()
     {
         Transform caminho = Objeto("Caminho").transform;
-        Vector3[] pontos = { new Vector3(0, 0, 100), new Vector3(60, 0, 100), new Vector3(60, 0, -20), new Vector3(0, 0, -20) };
+        Vector3[] pontos = { new Vector3(0, 0, 100), new Vector3(60, 0, 100), new Vector3(60, 0, -60), new Vector3(0, 0, -60) };
         for (int i = 0; i < pontos.Length; i++)
             Objeto("Ponto" + i, caminho).Com<FlythoughWaypoint>().transform.position = pontos[i];
         Transform partida = Objeto("Partida").transform;
@@ -87,7 +87,7 @@ static partial class Cenas
             return s.Com<Submeta>();
         }).ToArray();
         var meta = objMeta.Com<Meta>("_submetas", submetas);
-        Caixa("Antemeta", null, new Vector3(30, 0, -20), new Vector3(2, 20, 30)).Com<Antemeta>("_meta", meta);
+        Caixa("Antemeta", null, new Vector3(0, 0, -40), new Vector3(30, 20, 2)).Com<Antemeta>("_meta", meta);
 
         Transform ui = Objeto("Interface", null, true, typeof(RectTransform)).transform;
         EcraJogo[] ecras = Enumerable.Range(1, 2).Select(j =>
