@@ -109,6 +109,7 @@ public class CaixaTexto : MonoBehaviour
 
     private void RemoverLinha()
     {
+        _tTLinha.text = "";
         _indiceLinha++;
         _esperarPorInicio = true;
 

@@ -111,7 +111,7 @@ static partial class Cenas
         Definir(menuInicial, "_janelas", new[] { janelaOpcoes, janelaPrimeiraVez, janelaComando });
 
         GameObject ritmo = Objeto("Ritmo", menu.transform, true, typeof(RectTransform));
-        ritmo.Com<AudioSource>();
+        ritmo.Com<AudioSource>("loop", true, "_clip", Resources.Load<AudioClip>("Audio/MenuInicial"));
         ritmo.Com<AudioProcessor>();
         ritmo.Com<LeitorRitmoAudio>("_animador", ritmo.Com<Animator>());
         Objeto("Peca", menu.transform).Com<SeguirRato>("_canvas", canvas);

@@ -69,6 +69,9 @@ static class Programa
             case "escolher":
                 Encontrar(antesUltimo).GetComponent<TMP_Dropdown>().value = int.Parse(ultimaPalavra);
                 break;
+            case "rato":
+                Input.mousePosition = new Vector3(float.Parse(antesUltimo, CultureInfo.InvariantCulture), float.Parse(ultimaPalavra, CultureInfo.InvariantCulture), 0);
+                break;
             case "esperar":
                 for (float t = 0; t < float.Parse(resto, CultureInfo.InvariantCulture) - 1e-4f && !Application.aSair; t += Motor.DURACAO_QUADRO)
                     Motor.Quadro();
@@ -90,13 +93,15 @@ static class Programa
 
     private static void Mostrar(GameObject g, string margem)
     {
-        string linha = margem + g.name + (g.activeInHierarchy ? " (ativo)" : " (inativo)") + (g.transform is RectTransform ? "" : " em " + g.transform.position);
+        string linha = margem + g.name + (g.activeInHierarchy ? " (ativo)" : " (inativo)") + (g.transform is RectTransform ? "" : " em " + g.transform.position + " rot " + g.transform.rotation.eulerAngles);
         foreach (Component c in g.GetComponents<Component>())
         {
             if (c is Graphic grafico)
                 linha += " cor #" + ColorUtility.ToHtmlStringRGBA(grafico.color);
             if (c is Image imagem && imagem.sprite)
                 linha += " imagem " + imagem.sprite.name;
+            if (c is Animator animador && animador.parametros.Count > 0)
+                linha += " animador " + string.Join(" ", animador.parametros.Select(p => p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
             if (c is Renderer desenho)
                 linha += " material #" + ColorUtility.ToHtmlStringRGBA(desenho.material.color);
             if (c is TMP_Text texto)

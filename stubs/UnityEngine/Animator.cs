@@ -20,21 +20,21 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private Dictionary<string, object> _parametros = new Dictionary<string, object>();
+        internal Dictionary<string, object> parametros = new Dictionary<string, object>();
         private string _estado = "";
         internal StateMachineBehaviour[] comportamentos = new StateMachineBehaviour[0];
 
         public void SetBool(string name, bool value)
         {
-            _parametros[name] = value;
+            parametros[name] = value;
             if (value)
                 foreach (StateMachineBehaviour c in comportamentos)
                     c.OnStateExit(this, GetCurrentAnimatorStateInfo(0), 0);
         }
-        public bool GetBool(string name) => _parametros.TryGetValue(name, out object v) && v is bool b && b;
+        public bool GetBool(string name) => parametros.TryGetValue(name, out object v) && v is bool b && b;
         public void SetTrigger(string name) => SetBool(name, true);
-        public void SetInteger(string name, int value) => _parametros[name] = value;
-        public void SetFloat(string name, float value) => _parametros[name] = value;
+        public void SetInteger(string name, int value) => parametros[name] = value;
+        public void SetFloat(string name, float value) => parametros[name] = value;
         public void Play(string stateName, int layer = -1, float normalizedTime = 0) => _estado = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { nome = _estado };
     }

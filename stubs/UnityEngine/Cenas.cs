@@ -83,9 +83,9 @@ namespace UnityEngine.SceneManagement
             Motor.construcoes++;
             try { _cenas[indice].construir(); }
             finally { Motor.construcoes--; }
+            Registo.Escrever("cena carregada: " + _ativa.name);
             foreach (GameObject g in Motor.vivos.Where(g => !antes.Contains(g) && g.transform.parent == null).ToList())
                 Motor.Acordar(g);
-            Registo.Escrever("cena carregada: " + _ativa.name);
             sceneLoaded?.Invoke(_ativa, LoadSceneMode.Single);
         }
     }

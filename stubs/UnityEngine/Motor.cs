@@ -19,7 +19,11 @@ namespace UnityEngine
 
     internal static class Motor
     {
-        public const float DURACAO_QUADRO = 1f / 60f;
+        /// <summary>
+        /// 50 frames a second, one FixedUpdate each: TesteSerial steps its axes in FixedUpdate and
+        /// reads them in Update, so a frame without a FixedUpdate would see a one-step press twice.
+        /// </summary>
+        public const float DURACAO_QUADRO = 0.02f;
 
         /// <summary>Objects of the loaded scenes and DontDestroyOnLoad ones, in creation order.</summary>
         public static readonly List<GameObject> vivos = new List<GameObject>();
@@ -63,6 +67,9 @@ namespace UnityEngine
                 return;
             foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
                 Acordar(m);
+            foreach (AudioSource fonte in g.GetComponents<AudioSource>())
+                if (fonte.playOnAwake && !fonte.isPlaying)
+                    fonte.Play();
             foreach (Transform filho in g.transform._filhos.ToList())
                 Acordar(filho.gameObject);
         }

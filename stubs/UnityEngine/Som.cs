@@ -1,6 +1,7 @@
 /*
  * Stand-in for Unity's AudioSource, VideoPlayer and VideoClip. There is no sound device: a source
- * logs the clip that it starts or stops and its volume, and plays for the clip's length.
+ * logs the clip that it starts or stops and its volume, and plays for the clip's length; the video
+ * player logs the clip that it starts.
  */
 using System;
 using System.Globalization;
@@ -13,7 +14,7 @@ namespace UnityEngine
         private float _volume = 1;
         [NonSerialized] private bool _aTocar;
         [NonSerialized] private float _inicio;
-        public bool loop;
+        public bool loop, playOnAwake = true;
 
         public AudioClip clip { get => _clip; set => _clip = value; }
 
@@ -75,6 +76,18 @@ namespace UnityEngine.Video
 
     public class VideoPlayer : Behaviour
     {
-        public VideoClip clip;
+        private VideoClip _clip;
+
+        /// <summary>Setting a clip starts it, as the player plays on awake; the log names it.</summary>
+        public VideoClip clip
+        {
+            get => _clip;
+            set
+            {
+                _clip = value;
+                if (value != null)
+                    Registo.Escrever("vídeo: toca \"" + value.name + "\"");
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * The serial controller, through a pseudo-terminal pair from socat in the device's place: the first
- * analog line connects it, which answers "w", and a button line submits the selected menu button.
+ * analog line connects it, which answers "w", its axes turn the menu's piece, and a button line
+ * submits the selected menu button.
  */
 using System.Diagnostics;
 using Xunit;
@@ -29,6 +30,16 @@ public class ComandoSerieTestes
             var resposta = new byte[1];
             await dispositivo.ReadAsync(resposta).AsTask().WaitAsync(TimeSpan.FromSeconds(10));
             Assert.Equal((byte)'w', resposta[0]);
+
+            // The horizontal axis turns the main menu's piece, once it follows input.
+            partida.Escrever("esperar 0.5");
+            await Task.Delay(300);
+            dispositivo.Write("A_900_365_590_352\n"u8);
+            dispositivo.Flush();
+            await Task.Delay(300);
+            partida.Escrever("esperar 0.5");
+            partida.Escrever("mostrar Peca");
+            Assert.DoesNotContain("rot (0.00, 0.00, 0.00)", partida.Esperar("Peca (ativo)").Last());
 
             // The controller's buttons report 0 while pressed.
             dispositivo.Write("digitalA1_0\n"u8);

@@ -15,6 +15,8 @@ public class MenuInicialTestes
         Assert.Equal(new[]
         {
             "cena carregada: MenuInicial",
+            // The Ritmo object's source, then the game's music.
+            "som: toca \"MenuInicial\" na fonte 0 (volume 1, em ciclo)",
             "som: toca \"MenuInicial\" na fonte 0 (volume 1, em ciclo)",
             "mostrar: JanelaPrimeiraVez",
             // With no choice stored yet the game starts muted.
@@ -25,7 +27,7 @@ public class MenuInicialTestes
         }, primeira);
 
         List<string> segunda = Partida.Correr(dados, "esperar 0.5");
-        Assert.Equal(new[] { "cena carregada: MenuInicial", "som: toca \"MenuInicial\" na fonte 0 (volume 1, em ciclo)" }, segunda);
+        Assert.Equal(new[] { "cena carregada: MenuInicial", "som: toca \"MenuInicial\" na fonte 0 (volume 1, em ciclo)", "som: toca \"MenuInicial\" na fonte 0 (volume 1, em ciclo)" }, segunda);
     }
 
     [Fact]
@@ -69,5 +71,17 @@ public class MenuInicialTestes
     {
         List<string> linhas = Partida.Correr(Partida.NovosDados(), "clicar BotaoSair", "clicar BotaoJogar");
         Assert.Equal("Application.Quit", linhas.Last());
+    }
+
+    [Fact]
+    public void RitmoSegueAMusicaEAPecaORato()
+    {
+        List<string> linhas = Partida.Correr(Partida.NovosDados(), "clicar BotaoComSom",
+            "esperar 0.4", "mostrar Ritmo", "esperar 0.2", "mostrar Ritmo",
+            "rato 500 300", "esperar 0.5", "mostrar Peca", "rato -200 100", "esperar 0.5", "mostrar Peca");
+        Assert.Equal(2, linhas.Where(l => l.StartsWith("Ritmo (ativo) animador Escala=")).Distinct().Count());
+        List<string> rotacoes = linhas.Where(l => l.StartsWith("Peca (ativo)")).ToList();
+        Assert.NotEqual(rotacoes[0], rotacoes[1]);
+        Assert.DoesNotContain("rot (0.00, 0.00, 0.00)", rotacoes[0]);
     }
 }
