@@ -64,7 +64,11 @@ public class JogadorSelecao : MonoBehaviour
         _indiceCor = 2;
 
         _corSel = _menuSelecaoFicha.cores[_indiceCor];
-        _corSel.usada = true;
+        // A colour that the other player holds stays theirs, and this player holds none yet.
+        if (_corSel.usada)
+            _corSel = null;
+        else
+            _corSel.usada = true;
 
         _objetosCores = _paiObjetosCores.GetComponentsInChildren<Image>();
 
@@ -331,7 +335,8 @@ public class JogadorSelecao : MonoBehaviour
                 yield return null;
             } while (_menuSelecaoFicha.cores[nvIndice].usada);
 
-        _menuSelecaoFicha.cores[_indiceCor].usada = false;
+        if (_corSel != null)
+            _corSel.usada = false;
         _menuSelecaoFicha.cores[nvIndice].usada = true;
 
         _indiceCor = nvIndice;

@@ -23,8 +23,10 @@ public class MenusTestes
     public void CorDeUmJogadorESaltadaPeloOutro()
     {
         List<string> linhas = Partida.Correr(Partida.NovosDados(),
-            "clicar BotaoJogar", "esperar 0.5", "botao Submit", "esperar 0.5", "tecla Alpha2", "esperar 0.3", "clicar CorAnterior1", "esperar 0.5");
-        Assert.Equal(new[] { "<#00FFFF>Jogador 1", "<#FF0000>Jogador 2", "<#00FF00>Jogador 1" },
+            "clicar BotaoJogar", "esperar 0.5", "botao Submit", "esperar 0.5", "clicar CorSeguinte1", "esperar 0.5",
+            "tecla Alpha2", "esperar 0.3", "clicar CorSeguinte2", "esperar 0.5");
+        // Player 2 starts on the slot that player 1 now holds, and steps over it both times.
+        Assert.Equal(new[] { "<#00FFFF>Jogador 1", "<#FFEB04>Jogador 1", "<#00FFFF>Jogador 2", "<#808080>Jogador 2" },
             linhas.Where(l => l.StartsWith("texto: Nome = ")).Select(l => l.Split('"')[1]));
     }
 }
