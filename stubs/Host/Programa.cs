@@ -102,8 +102,9 @@ static class Programa
                 linha += " imagem " + imagem.sprite.name;
             if (c is Animator animador && animador.parametros.Count > 0)
                 linha += " animador " + string.Join(" ", animador.parametros.Select(p => p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
-            if (c is Renderer desenho)
-                linha += " material #" + ColorUtility.ToHtmlStringRGBA(desenho.material.color);
+            // sharedMaterial, since reading material would give the renderer its own copy.
+            if (c is Renderer desenho && desenho.sharedMaterial != null)
+                linha += " material #" + ColorUtility.ToHtmlStringRGBA(desenho.sharedMaterial.color);
             if (c is TMP_Text texto)
                 linha += " \"" + texto.text.Replace("\n", "\\n") + "\"";
             if (c is TMP_InputField campo)
