@@ -3,7 +3,8 @@
  * _fichas, resets the static _jogadores and builds five colour entries. Key 1 or digitalB2 hides
  * the second player's panel, and key 2 or digitalA2 shows it. Submit or digitalA1 adds the player
  * of each active panel to _jogadores, passes the list to Sistema.instancia.jogo and loads the
- * chosen map's scene through MenuInicial. Both lists are static, so they outlive this component.
+ * chosen map's scene through MenuInicial; the match check's button does the same and loads
+ * menuVerifPartida. Both lists are static, so they outlive this component.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -76,14 +77,14 @@ public class MenuSelecaoFicha : MonoBehaviour
     }
     public void ClicarBotao(string botao)
     {
-        if(botao == "IniciarPartida")
+        if(botao == "IniciarPartida" || botao == "menuVerifPartida")
         {
             _objACarregar.SetActive(true);
             foreach(JogadorSelecao sel in _selecoesJog)
                 if(sel.ativo)
                     _jogadores.Add(sel.jogador);
             Sistema.instancia.jogo.AdJogadores(_jogadores);
-            MenuInicial.instancia.IniciarAnimCarregarCena(Sistema.instancia.jogo.mapa.mapa);
+            MenuInicial.instancia.IniciarAnimCarregarCena(botao == "IniciarPartida" ? Sistema.instancia.jogo.mapa.mapa : botao);
             Sistema.instancia.audioJogo.Tocar("Prosseguir", 1);
         }
     }

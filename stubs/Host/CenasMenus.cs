@@ -112,8 +112,8 @@ static partial class Cenas
             Definir(selecao, "_bBAdjogador", adicionar);
             return selecao;
         }).ToArray();
-        menu.gameObject.Com<MenuSelecaoFicha>("_selecoesJog", selecoes, "_objACarregar", Texto("ACarregar", menu, "A carregar...").gameObject);
-        BotaoDeMenu("BotaoVerificar", menu, "menuVerifPartida", "Verificar partida");
+        var menuFicha = menu.gameObject.Com<MenuSelecaoFicha>("_selecoesJog", selecoes, "_objACarregar", Texto("ACarregar", menu, "A carregar...").gameObject);
+        Botao("BotaoVerificar", menu, menuFicha, "ClicarBotao", "menuVerifPartida", "Verificar partida");
     }
 
     /// <summary>The match check: the ClicarJogar window with the map preview; Submit starts the match.</summary>

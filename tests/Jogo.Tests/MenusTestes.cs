@@ -1,5 +1,6 @@
 /*
- * The way into a race: the map menu, the piece menu and the level scene that the chosen map names.
+ * The way into a race: the map menu, the piece menu, the match check and the level scene that the
+ * chosen map names.
  */
 using Xunit;
 
@@ -28,5 +29,19 @@ public class MenusTestes
         // Player 2 starts on the slot that player 1 now holds, and steps over it both times.
         Assert.Equal(new[] { "<#00FFFF>Jogador 1", "<#FFEB04>Jogador 1", "<#00FFFF>Jogador 2", "<#808080>Jogador 2" },
             linhas.Where(l => l.StartsWith("texto: Nome = ")).Select(l => l.Split('"')[1]));
+    }
+
+    [Fact]
+    public void VerificarPartidaLevaOsJogadoresEscolhidos()
+    {
+        string[] jogador2 = { "tecla Alpha2", "esperar 0.3", "clicar CorSeguinte2", "esperar 0.5", "clicar BotaoVerificar", "esperar 0.5" };
+        List<string> linhas = Partida.Correr(Partida.NovosDados(), new[] { "clicar BotaoJogar", "esperar 0.5", "botao Submit", "esperar 0.5" }
+            .Concat(jogador2).Concat(new[] { "botao Cancel", "esperar 0.5" }).Concat(jogador2)
+            .Concat(new[] { "mostrar ImagemMapa", "botao Submit", "esperar 45", "mostrar FimJogo" }).ToArray());
+        Assert.Equal(new[] { "menuVerifPartida", "MenuSelFicha", "menuVerifPartida", "1" },
+            linhas.Where(l => l.StartsWith("cena carregada")).Skip(3).Select(l => l.Substring(16)));
+        Assert.Contains("ImagemMapa (ativo) cor #FFFFFFFF imagem 1", linhas);
+        Assert.Equal(new[] { "\"<#00FFFF>Jogador 1\"", "\"<#FFEB04>Jogador 2\"" },
+            linhas.Where(l => l.StartsWith("    Nome (ativo)")).Select(l => l.Substring(l.IndexOf('"'))));
     }
 }
