@@ -71,16 +71,7 @@ static partial class Cenas
             ("BotaoVideotutoriais", "Videotutoriais", "Videotutoriais"), ("BotaoCreditos", "menuCreditos", "Créditos"),
             ("BotaoOpcoes", "*Opcoes", "Opções"), ("BotaoSair", "*SairJogo", "Sair"),
         };
-        Button[] botoes = opcoesMenu.Select(o =>
-        {
-            GameObject g = Objeto(o.Item1, menu.transform, true, typeof(RectTransform));
-            g.Com<Image>();
-            var botao = g.Com<Button>();
-            var botaoMenu = g.Com<BotaoMenu>("_nome", o.Item2, "_obImagemSel", Objeto("Selecao", g.transform, false, typeof(RectTransform)), "_animClique", g.Com<Animator>());
-            botao.onClick.AdPersistente(botaoMenu, "ClicarBotao");
-            Texto("Texto", g.transform, o.Item3);
-            return botao;
-        }).ToArray();
+        Button[] botoes = opcoesMenu.Select(o => BotaoDeMenu(o.Item1, menu.transform, o.Item2, o.Item3)).ToArray();
         NavegarVertical(botoes);
         eventos.firstSelectedGameObject = botoes[0].gameObject;
 

@@ -44,9 +44,9 @@ static partial class Cenas
     private static Button BotaoDeMenu(string nome, Transform pai, string cena, string rotulo)
     {
         GameObject g = Objeto(nome, pai, true, typeof(RectTransform));
-        var botao = g.Com<Button>();
         g.Com<Image>();
-        botao.onClick.AdPersistente(g.Com<BotaoMenu>("_nome", cena, "_obImagemSel", Objeto("Selecao", g.transform, false, typeof(RectTransform))), "ClicarBotao");
+        var botao = g.Com<Button>();
+        botao.onClick.AdPersistente(g.Com<BotaoMenu>("_nome", cena, "_obImagemSel", Objeto("Selecao", g.transform, false, typeof(RectTransform)), "_animClique", g.Com<Animator>()), "ClicarBotao");
         Texto("Texto", g.transform, rotulo);
         return botao;
     }
