@@ -14,8 +14,6 @@ public class CorridaTestes
         return dados;
     }
 
-    private static readonly string[] PARA_A_CORRIDA = { "clicar BotaoJogar", "esperar 0.5", "botao Submit", "esperar 0.5" };
-
     /// <summary>Steers player 1 from answer section de to section para, 10 units apart each.</summary>
     private static void Virar(Partida partida, int de, int para)
     {
@@ -33,7 +31,7 @@ public class CorridaTestes
     public void UmJogadorRespondeETerminaAVolta()
     {
         using var partida = new Partida(DadosComPerguntas("|Pergunta|*certa|errada|outra|"));
-        foreach (string c in PARA_A_CORRIDA)
+        foreach (string c in Partida.PARA_A_CORRIDA)
             partida.Escrever(c);
         partida.Escrever("botao Submit");
         int certa = SeccaoDe(partida.Jogar("texto: Resposta1_2"), "certa");
@@ -60,7 +58,7 @@ public class CorridaTestes
     public void DoisJogadoresChegamAMetaComLugaresEVencedor()
     {
         List<string> linhas = Partida.Correr(Partida.NovosDados(),
-            PARA_A_CORRIDA.Concat(new[] { "tecla Alpha2", "esperar 0.3", "botao Submit", "esperar 45", "botao Rejogar", "esperar 0.5" }).ToArray());
+            Partida.PARA_A_CORRIDA.Concat(new[] { "tecla Alpha2", "esperar 0.3", "botao Submit", "esperar 45", "botao Rejogar", "esperar 0.5" }).ToArray());
         var cartoes = linhas.SkipWhile(l => l != "cena carregada: 1").Where(l => l.StartsWith("texto: Nome = \"<#") || l.StartsWith("mostrar: Primeiro") || l.StartsWith("mostrar: Segundo")).ToList();
         Assert.Equal(4, cartoes.Count);
         Assert.Equal("texto: Nome = \"<#00FFFF>Jogador 1\"", cartoes[0]);
@@ -74,7 +72,7 @@ public class CorridaTestes
     [Fact]
     public void ConjuntoSemPerguntasVoltaAoMenu()
     {
-        List<string> linhas = Partida.Correr(DadosComPerguntas(), PARA_A_CORRIDA.Append("botao Submit").Append("esperar 0.5").ToArray());
+        List<string> linhas = Partida.Correr(DadosComPerguntas(), Partida.PARA_A_CORRIDA.Append("botao Submit").Append("esperar 0.5").ToArray());
         Assert.Equal(new[] { "cena carregada: 1", "cena carregada: MenuInicial" }, linhas.Where(l => l.StartsWith("cena carregada")).TakeLast(2));
     }
 }

@@ -23,9 +23,8 @@ public class MenusTestes
     [Fact]
     public void CorDeUmJogadorESaltadaPeloOutro()
     {
-        List<string> linhas = Partida.Correr(Partida.NovosDados(),
-            "clicar BotaoJogar", "esperar 0.5", "botao Submit", "esperar 0.5", "clicar CorSeguinte1", "esperar 0.5",
-            "tecla Alpha2", "esperar 0.3", "clicar CorSeguinte2", "esperar 0.5");
+        List<string> linhas = Partida.Correr(Partida.NovosDados(), Partida.PARA_A_CORRIDA.Concat(new[] {
+            "clicar CorSeguinte1", "esperar 0.5", "tecla Alpha2", "esperar 0.3", "clicar CorSeguinte2", "esperar 0.5" }).ToArray());
         // Player 2 starts on the slot that player 1 now holds, and steps over it both times.
         Assert.Equal(new[] { "<#00FFFF>Jogador 1", "<#FFEB04>Jogador 1", "<#00FFFF>Jogador 2", "<#808080>Jogador 2" },
             linhas.Where(l => l.StartsWith("texto: Nome = ")).Select(l => l.Split('"')[1]));
@@ -35,7 +34,7 @@ public class MenusTestes
     public void VerificarPartidaLevaOsJogadoresEscolhidos()
     {
         string[] jogador2 = { "tecla Alpha2", "esperar 0.3", "clicar CorSeguinte2", "esperar 0.5", "clicar BotaoVerificar", "esperar 0.5" };
-        List<string> linhas = Partida.Correr(Partida.NovosDados(), new[] { "clicar BotaoJogar", "esperar 0.5", "botao Submit", "esperar 0.5" }
+        List<string> linhas = Partida.Correr(Partida.NovosDados(), Partida.PARA_A_CORRIDA
             .Concat(jogador2).Concat(new[] { "botao Cancel", "esperar 0.5" }).Concat(jogador2)
             .Concat(new[] { "mostrar ImagemMapa", "botao Submit", "esperar 45", "mostrar FimJogo" }).ToArray());
         Assert.Equal(new[] { "menuVerifPartida", "MenuSelFicha", "menuVerifPartida", "1" },

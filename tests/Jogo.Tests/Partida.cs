@@ -14,6 +14,9 @@ sealed class Partida : IDisposable
     private readonly List<string> _lidas = new List<string>();
     private readonly List<string> _erros = new List<string>();
 
+    /// <summary>From the main menu, with the default map, to the piece menu, whose Submit starts the race.</summary>
+    public static readonly string[] PARA_A_CORRIDA = { "clicar BotaoJogar", "esperar 0.5", "botao Submit", "esperar 0.5" };
+
     /// <summary>A new copy of the game's data, so that each test starts on a first visit.</summary>
     public static string NovosDados()
     {
