@@ -15,6 +15,7 @@ public class EcraJogo : MonoBehaviour
     [SerializeField] private RectTransform[] _ecrasInternos;
     [SerializeField] private Animator _animParticulas;
     [SerializeField] private EcraPergunta _eEPergunta;
+    private Coroutine _particulas;
 
     /// <summary>
     /// Scales each inner screen's height from its current value, so calls stack: two calls with 0.5
@@ -46,8 +47,10 @@ public class EcraJogo : MonoBehaviour
 
     public void MostrarParticulas(int particulas, float tempo)
     {
-        StopCoroutine(AnimMostrarParticulas(0, 0));
-        StartCoroutine(AnimMostrarParticulas(particulas, tempo));
+        // The running effect is stopped, so its end does not cut the new one short.
+        if (_particulas != null)
+            StopCoroutine(_particulas);
+        _particulas = StartCoroutine(AnimMostrarParticulas(particulas, tempo));
     }
 
     IEnumerator AnimMostrarParticulas(int particulas, float tempo)

@@ -127,9 +127,9 @@ public class Jogador : MonoBehaviour
             return false;
         }
         _voltasDadas += soma;
-        // The culture string gets a decimal comma and is cut to six characters; 83.4567 becomes
-        // 83,456.
-        _ecraJogo.MostrarAviso(_voltasDadas + "ª Volta" + Environment.NewLine + "<size=-15>" + _tempoJogo.ToString().Replace('.',',').Substring(0,6) +"s</size>", 3f);
+        // The culture string gets a decimal comma and is cut to at most six characters; 83.4567
+        // becomes 83,456 and 8.3 stays 8,3.
+        _ecraJogo.MostrarAviso(_voltasDadas + "ª Volta" + Environment.NewLine + "<size=-15>" + string.Concat(_tempoJogo.ToString().Replace('.',',').Take(6)) +"s</size>", 3f);
         return true;
     }
 
@@ -160,8 +160,8 @@ public class Jogador : MonoBehaviour
 
         foreach (EcraJogo e in ecrasJogo)
         {
-            // Each screen is scaled by 1/nJogador of this player, so player 1 sets 1 and player 2
-            // sets 0.5; the final value depends on which Start runs last.
+            // Each screen is scaled by 1/nJogador of this player, and the scales multiply, so with
+            // two players the screens end at 1 × 0.5 whichever Start runs first.
             e.DefTamanhoEcrasInternos(1f / nJogador);
         }
 
@@ -267,8 +267,8 @@ public class Jogador : MonoBehaviour
     }
 
     /// <summary>
-    /// Color32.a is a byte and wraps when it goes below zero. Alpha goes from 10 up to 90, then 20
-    /// steps of -10 wrap it to 146, then it rises by 4 to 254, which is set to 255.
+    /// Alpha goes from 10 up to 90, then 20 steps of -10 take it down to 0 and hold it there (a
+    /// Color32 byte would wrap below zero), then it rises by 4 to 252, which is set to 255.
     /// </summary>
     IEnumerator AnimPiscar(float intervalo)
     {
@@ -283,7 +283,7 @@ public class Jogador : MonoBehaviour
         }
         for (int i = 0; i < 20; i++)
         {
-            cor.a -= 10;
+            cor.a = (byte)Mathf.Max(0, cor.a - 10);
             _forma.material.SetColor("_Color", cor);
             yield return new WaitForSeconds(intervalo);
 

@@ -35,17 +35,17 @@ public class Jogador2 : MonoBehaviour
     public void Acelerar(float valor, float sustento, float valorFinal)
     {
         // Forwards with a fixed ramp time of 0.3 seconds.
-        Acelerar(valor, 0.3f, sustento, _controlador.velocidade);
+        Acelerar(valor, 0.3f, sustento, valorFinal);
     }
 
     public void Acelerar(float valor, float tempo, float sustento, float valorFinal)
     {
         this.StopAllCoroutines();
-        // Particles only for values above 1, the speed every ramp returns to.
+        // Particles only for values above 1, the normal speed.
         if (valor > 1)
             _jogador1.ecraJogo.MostrarParticulas(1, sustento);
 
-        StartCoroutine(AnimAcelerar(valor, tempo, sustento, 1));
+        StartCoroutine(AnimAcelerar(valor, tempo, sustento, valorFinal));
     }
 
     private IEnumerator AnimAcelerar(float valor, float tempo, float sustento, float valorFinal)

@@ -1,5 +1,5 @@
 /*
- * Keeps one question queue per player (keys 1 and 2) for this portal, with a separate cursor into
+ * Keeps one question queue per player (by number) for this portal, with a separate cursor into
  * each queue. AdPergunta shuffles a question's answers and appends it. MostrarPergunta shows the
  * question at the player's cursor and writes its three answers to that player's labels.
  * LimparPergunta clears the question text and advances the cursor, so the next MostrarPergunta
@@ -19,7 +19,7 @@ public class Portal : MonoBehaviour
     private int _indice;
 
     /// <summary>
-    /// Awake creates only keys 1 and 2, so a lookup for any other player number throws.
+    /// Awake creates keys 1 and 2, and AdPergunta the key of any other player it is given.
     /// </summary>
     private Dictionary<int, List<Pergunta>> _lPerguntas;
     /// <summary>
@@ -44,6 +44,8 @@ public class Portal : MonoBehaviour
         // The answer order is randomized per queued question, so the same question queued on
         // several portals can show its answers in different positions.
         p.respostas = SistemaJogo.BaralharVetor<Resposta>(p.respostas);
+        _iAtuais.TryAdd(nJogador, 0);
+        _lPerguntas.TryAdd(nJogador, new List<Pergunta>());
         _lPerguntas[nJogador].Add(p);
     }
 

@@ -280,8 +280,8 @@ public class SistemaJogo : MonoBehaviour
         // i for each player. Portals beyond the question count trigger a reshuffle and take
         // question 0 of the new order. For example, with 3 laps, 5 portals and 3 questions,
         // portals 0–2 take questions 0–2 and portals 3 and 4 each take a fresh question 0, so
-        // every portal ends with 3 questions per player, one per lap. BaralharPerguntas fills only
-        // keys 1 and 2.
+        // every portal ends with 3 questions per player, one per lap. BaralharPerguntas fills the
+        // key of each player.
         int nJogadores = Sistema.instancia.jogo.jogadores.Count;
         int msPerVolta = Sistema.instancia.jogo.mapa.nVoltas;
 
@@ -321,22 +321,26 @@ public class SistemaJogo : MonoBehaviour
 
     /// <summary>
     /// Shuffles _perguntas in place, so its order changes on every call, and copies it to key 1.
-    /// Key 2 gets a second shuffle when diferenciar is true and a copy of key 1 otherwise. Copying
-    /// keeps each player's list from changing when _perguntas is shuffled again.
+    /// Every other player's key gets a new shuffle when diferenciar is true and a copy of key 1
+    /// otherwise (key 2 always, for one player too). Copying keeps each player's list from changing
+    /// when _perguntas is shuffled again.
     /// </summary>
     private Dictionary<int, List<Pergunta>> BaralharPerguntas(Dictionary<int, List<Pergunta>> lPerguntas, bool diferenciar)
     {
         //pega nas perguntas e baralha-as e coloca no 1ºjogador e o jogador2 se diferenciar é falso a mesma lista se não ele baralha-as outra vez para ficar cada vez mais carros
         BaralharLista(_perguntas);
         lPerguntas[1] = new List<Pergunta>(_perguntas);
-        if (diferenciar)
+        for (int j = 2; j <= Math.Max(2, lPerguntas.Count); j++)
         {
-            BaralharLista(_perguntas);
-            lPerguntas[2] = new List<Pergunta>(_perguntas);
-        }
-        else
-        {
-            lPerguntas[2] = new List<Pergunta>(lPerguntas[1]);
+            if (diferenciar)
+            {
+                BaralharLista(_perguntas);
+                lPerguntas[j] = new List<Pergunta>(_perguntas);
+            }
+            else
+            {
+                lPerguntas[j] = new List<Pergunta>(lPerguntas[1]);
+            }
         }
         return lPerguntas;
     }

@@ -78,7 +78,7 @@ static partial class Cenas
         nitro.Com<Animator>();
         nitro.Com<Nitro>();
 
-        GameObject objMeta = Caixa("Meta", null, new Vector3(0, 0, -10), new Vector3(30, 20, 2));
+        GameObject objMeta = Caixa("Meta", null, new Vector3(0, 0, -10), new Vector3(30, 20, 4));
         var submetas = Enumerable.Range(0, 3).Select(i =>
         {
             GameObject s = Objeto("Submeta" + i, objMeta.transform);
@@ -87,7 +87,8 @@ static partial class Cenas
             return s.Com<Submeta>();
         }).ToArray();
         var meta = objMeta.Com<Meta>("_submetas", submetas);
-        Caixa("Antemeta", null, new Vector3(0, 0, -40), new Vector3(30, 20, 2)).Com<Antemeta>("_meta", meta);
+        // Just before the finish, so that a piece it slows to a stop still crosses the finish.
+        Caixa("Antemeta", null, new Vector3(0, 0, -13), new Vector3(30, 20, 2)).Com<Antemeta>("_meta", meta);
 
         Transform ui = Objeto("Interface", null, true, typeof(RectTransform)).transform;
         EcraJogo[] ecras = Enumerable.Range(1, 2).Select(j =>

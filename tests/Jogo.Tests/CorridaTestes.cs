@@ -55,6 +55,27 @@ public class CorridaTestes
     }
 
     [Fact]
+    public void PecaPiscaNoObstaculoEParaNaMeta()
+    {
+        using var partida = new Partida(Partida.NovosDados());
+        foreach (string c in Partida.PARA_A_CORRIDA)
+            partida.Escrever(c);
+        partida.Escrever("botao Submit");
+        List<string> linhas = partida.Jogar("mostrar: Terminado", "Jogador1(Clone)").TakeWhile(l => l != "mostrar: Terminado").ToList();
+        partida.Terminar();
+
+        // The obstacle's blink takes Corpo's alpha up and down by 4 or 10 a frame, never round past 0.
+        int[] alfas = linhas.Where(l => l.TrimStart().StartsWith("Corpo ")).Select(l => Convert.ToInt32(l[^2..], 16)).ToArray();
+        Assert.Contains(alfas, a => a < 0xFF);
+        Assert.All(alfas.Zip(alfas.Skip(1)), p => Assert.True(p.Second - p.First <= 20, string.Join(" ", alfas)));
+
+        // From the Antemeta the piece slows to a stop at the finish: each step is shorter than the last.
+        float[] z = linhas.Where(l => l.StartsWith("Jogador1(Clone)")).TakeLast(3)
+            .Select(l => float.Parse(l.Split(", ")[2].Split(')')[0], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+        Assert.True(z[2] - z[1] < z[1] - z[0], string.Join(" ", z));
+    }
+
+    [Fact]
     public void DoisJogadoresChegamAMetaComLugaresEVencedor()
     {
         List<string> linhas = Partida.Correr(Partida.NovosDados(),

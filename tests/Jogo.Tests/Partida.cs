@@ -73,16 +73,16 @@ sealed class Partida : IDisposable
 
     /// <summary>
     /// Runs the game a tenth of a second at a time until it logs a line that contains the text; the
-    /// level's Partida object, shown after each step, marks where the step's lines end.
+    /// object shown after each step (the level's Partida unless named) marks where the step's lines end.
     /// </summary>
-    public List<string> Jogar(string texto)
+    public List<string> Jogar(string texto, string objeto = "Partida")
     {
         for (int passo = 0; passo < 600; passo++)
         {
             int inicio = _lidas.Count;
             Escrever("esperar 0.1");
-            Escrever("mostrar Partida");
-            if (Esperar("Partida (ativo)").Skip(inicio).Any(l => l.Contains(texto)))
+            Escrever("mostrar " + objeto);
+            if (Esperar(objeto + " (ativo)").Skip(inicio).Any(l => l.Contains(texto)))
                 return _lidas;
         }
         throw new Xunit.Sdk.XunitException("não apareceu \"" + texto + "\" em 60 s de jogo");
