@@ -188,13 +188,14 @@ public class MEditorPerguntas : MonoBehaviour
                 
                 for(int i = 0; i < _nBinomios;i++)
                 {
-                    // Random.Range with ints excludes the upper bound, so an operand's sign is
-                    // only "+" or "-" and its value is 0..99, while the operators drawn below may
-                    // be any of the four.
-                    _partes[i] = GerarSinal(0, 2, false) + Random.Range(0, 100).ToString();
                     // The first operand gets no operator, so with two operands "+37", "-5" and "*"
                     // give the text (+37)*(-5).
-                    texto += (i == 0 ? "" : GerarSinal(0, 4, true)) + "(" + _partes[i] + ")";
+                    string sinal = i == 0 ? "" : GerarSinal(0, 4, true);
+                    // Random.Range with ints excludes the upper bound, so an operand's sign is
+                    // only "+" or "-" and its value is 0..99, or 1..99 after a division, while the
+                    // operators may be any of the four.
+                    _partes[i] = GerarSinal(0, 2, false) + Random.Range(sinal == "/" ? 1 : 0, 100).ToString();
+                    texto += sinal + "(" + _partes[i] + ")";
                 }
 
                 _tTPerguntaGerada.text = texto;
@@ -206,35 +207,43 @@ public class MEditorPerguntas : MonoBehaviour
 
                 string textoP = _tTPerguntaGerada.text;
 
-                // Operators are applied strictly left to right to the running total, so (+37)*(-5)
-                // gives -185 and (+2)+(+3)*(+4) gives 20.
-                int resultadoCerta = int.Parse(_partes[0]);
+                // "*" and "/" work on the current term and "+" and "-" add it to the total and
+                // start the next, so (+37)*(-5) gives -185 and (+2)+(+3)*(+4) gives 14; division
+                // is the integer one.
+                int resultadoCerta = 0, termo = int.Parse(_partes[0]);
 
                 for (int i = 1; i < _partes.Length; i++)
                 {
                     switch (_sinais[i - 1])
                     {
                         case "+":
-                            resultadoCerta += int.Parse(_partes[i]);
+                            resultadoCerta += termo;
+                            termo = int.Parse(_partes[i]);
                             break;
                         case "-":
-                            resultadoCerta -= int.Parse(_partes[i]);
+                            resultadoCerta += termo;
+                            termo = -int.Parse(_partes[i]);
                             break;
                         case "*":
-                            resultadoCerta *= int.Parse(_partes[i]);
+                            termo *= int.Parse(_partes[i]);
                             break;
                         case "/":
-                            resultadoCerta /= int.Parse(_partes[i]);
+                            termo /= int.Parse(_partes[i]);
                             break;
                     }
 
                 }
+                resultadoCerta += termo;
 
                 respostas[0] = new Resposta(resultadoCerta.ToString(), true);
                 // Distractors come from the range that runs from a third below the result to a
-                // third above it, with the upper end excluded, so for 30 that is 20..39.
-                respostas[1] = new Resposta(Random.Range(resultadoCerta - (resultadoCerta / 3), resultadoCerta + (resultadoCerta / 3)).ToString(), false);
-                respostas[2] = new Resposta(Random.Range(resultadoCerta - (resultadoCerta / 3), resultadoCerta + (resultadoCerta / 3)).ToString(), false);
+                // third above it (at least 2 each way), with the upper end excluded, so for 30
+                // that is 20..39; a draw that hits the result is drawn again.
+                int margem = Mathf.Max(2, Mathf.Abs(resultadoCerta / 3));
+                do respostas[1] = new Resposta(Random.Range(resultadoCerta - margem, resultadoCerta + margem).ToString(), false);
+                while (respostas[1].texto == respostas[0].texto);
+                do respostas[2] = new Resposta(Random.Range(resultadoCerta - margem, resultadoCerta + margem).ToString(), false);
+                while (respostas[2].texto == respostas[0].texto);
 
                 _pergunta.texto = textoP;
                 _pergunta.respostas = respostas;
@@ -288,12 +297,9 @@ public class MEditorPerguntas : MonoBehaviour
 
         foreach (TMP_InputField cTResposta in _objetosRespostas)
         {
-            // Empty fields are dropped, so a saved question can have fewer answers than there are
-            // fields.
-            if (cTResposta.text != "")
-            {
-                respostas.Add(new Resposta(cTResposta.text, cTResposta.colors.normalColor.Compare(_corRespostaCerta)));
-            }
+            // Empty fields are kept as empty answers, so a saved question has an answer for each
+            // field, as Mostrar and the portals read them.
+            respostas.Add(new Resposta(cTResposta.text, cTResposta.colors.normalColor.Compare(_corRespostaCerta)));
         }
 
         _pergunta.texto = _cTPergunta.text;

@@ -181,7 +181,7 @@ public class Sistema : MonoBehaviour
             return false;
         }
 
-        StreamReader ler = new StreamReader(narrado.loc);
+        using StreamReader ler = new StreamReader(narrado.loc);
         string lnTemp;
 
         bool é1ªl = true;
@@ -192,14 +192,20 @@ public class Sistema : MonoBehaviour
                 é1ªl = false;
                 continue;
             }
+            // A blank line, such as one at the end of the file, holds no question.
+            if (lnTemp.Trim() == "")
+            {
+                continue;
+            }
             string[] lsPerseResp = lnTemp.Split('|');
 
             Resposta[] lRespostas = new Resposta[lsPerseResp.Length-3];
             for (int i = 2; i < lsPerseResp.Length-1; i++)
             {
                 string strTemp = lsPerseResp[i];
-                // A leading '*' is removed from the text and makes the answer correct.
-                lRespostas[i-2] = strTemp[0] == '*' ? new Resposta(lsPerseResp[i].Substring(1),true) : new Resposta(lsPerseResp[i],false);
+                // A leading '*' is removed from the text and makes the answer correct; an empty
+                // answer is a wrong one.
+                lRespostas[i-2] = strTemp.StartsWith('*') ? new Resposta(lsPerseResp[i].Substring(1),true) : new Resposta(lsPerseResp[i],false);
             }
 
             lPerguntas.Add(new Pergunta(lsPerseResp[1], lRespostas));

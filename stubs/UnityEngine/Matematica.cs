@@ -166,6 +166,8 @@ namespace UnityEngine
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
+        public static int Max(int a, int b) => a > b ? a : b;
+        public static int Abs(int v) => v < 0 ? -v : v;
         public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
     }
 

@@ -70,9 +70,11 @@ namespace TMPro
             get => _valor;
             set
             {
-                int novo = options.Count == 0 ? 0 : System.Math.Clamp(value, 0, options.Count - 1);
-                if (novo == _valor)
+                // As TextMeshPro does, a value other than the current one is clamped and reported even
+                // when the clamp gives the current one back.
+                if (value == _valor || options.Count == 0)
                     return;
+                int novo = System.Math.Clamp(value, 0, options.Count - 1);
                 _valor = novo;
                 if (captionText)
                     captionText.text = options[novo].text;

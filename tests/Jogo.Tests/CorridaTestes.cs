@@ -30,7 +30,8 @@ public class CorridaTestes
     [Fact]
     public void UmJogadorRespondeETerminaAVolta()
     {
-        using var partida = new Partida(DadosComPerguntas("|Pergunta|*certa|errada|outra|"));
+        // The blank line at the end holds no question.
+        using var partida = new Partida(DadosComPerguntas("|Pergunta|*certa|errada|outra|", ""));
         foreach (string c in Partida.PARA_A_CORRIDA)
             partida.Escrever(c);
         partida.Escrever("botao Submit");

@@ -49,23 +49,40 @@ public class EditorTestes
     public void PerguntaEditadaEGeradaSaoGravadas()
     {
         string dados = DadosSoMatematica();
-        Partida.Correr(dados, "clicar BotaoEditor", "esperar 0.5", "clicar Seccao(Clone) 0",
+        string[] gerar = Enumerable.Repeat(new[] { "clicar BotaoAdPergunta", "clicar BotaoGerar", "clicar BotaoAprovarGerada", "clicar BotaoGravar" }, 40).SelectMany(c => c).ToArray();
+        Partida.Correr(dados, new[] { "clicar BotaoEditor", "esperar 0.5", "clicar Seccao(Clone) 0",
             "clicar Pergunta(Clone) 1", "escrever CampoPergunta 3 x 5", "clicar BotaoRepor",
             "escrever Resposta2 15", "clicar BotaoGravar",
-            "clicar BotaoAdPergunta", "clicar BotaoAlternarNBinomio", "clicar BotaoGerar", "clicar BotaoAprovarGerada", "clicar BotaoGravar");
+            // An answer left empty is kept, and the question opens again, here and from the file.
+            "clicar Pergunta(Clone) 0", "escrever Resposta2", "clicar BotaoGravar", "clicar Pergunta(Clone) 0", "clicar BotaoRepor",
+            "clicar BotaoVoltar", "clicar Seccao(Clone) 0", "clicar Pergunta(Clone) 0",
+            "clicar BotaoAlternarNBinomio" }.Concat(gerar).ToArray());
         string[] ficheiro = File.ReadAllLines(Path.Combine(Pasta(dados), "matematicabase1.nar"));
+        Assert.Equal("|2 + 2|*4|3||", ficheiro[1]);
         Assert.Equal("|3 x 3|6|*9|15|", ficheiro[2]);
 
-        // Three operands, applied from left to right, and the result is the answer marked right.
-        Match gerada = Regex.Match(ficheiro[5], @"^\|\(([-+]\d+)\)([-+*/])\(([-+]\d+)\)([-+*/])\(([-+]\d+)\)\|\*(-?\d+)\|-?\d+\|-?\d+\|$");
-        Assert.True(gerada.Success, ficheiro[5]);
-        int resultado = int.Parse(gerada.Groups[1].Value);
-        for (int i = 2; i < 6; i += 2)
+        // Three operands, "*" and "/" before "+" and "-"; the result is the answer marked right, and
+        // neither wrong answer equals it.
+        Assert.Equal(45, ficheiro.Length);
+        foreach (string linha in ficheiro.Skip(5))
         {
-            int b = int.Parse(gerada.Groups[i + 1].Value);
-            resultado = gerada.Groups[i].Value switch { "+" => resultado + b, "-" => resultado - b, "*" => resultado * b, _ => resultado / b };
+            Match gerada = Regex.Match(linha, @"^\|\(([-+]\d+)\)([-+*/])\(([-+]\d+)\)([-+*/])\(([-+]\d+)\)\|\*(-?\d+)\|(-?\d+)\|(-?\d+)\|$");
+            Assert.True(gerada.Success, linha);
+            var termos = new List<int> { int.Parse(gerada.Groups[1].Value) };
+            for (int i = 2; i < 6; i += 2)
+            {
+                int b = int.Parse(gerada.Groups[i + 1].Value);
+                switch (gerada.Groups[i].Value)
+                {
+                    case "+": termos.Add(b); break;
+                    case "-": termos.Add(-b); break;
+                    case "*": termos[^1] *= b; break;
+                    default: termos[^1] /= b; break;
+                }
+            }
+            Assert.Equal(termos.Sum().ToString(), gerada.Groups[6].Value);
+            Assert.DoesNotContain(gerada.Groups[6].Value, new[] { gerada.Groups[7].Value, gerada.Groups[8].Value });
         }
-        Assert.Equal(resultado.ToString(), gerada.Groups[6].Value);
     }
 
     [Fact]
