@@ -26,25 +26,24 @@ public class TesteSerial : MonoBehaviour
 	{
 		private string _nome;
 		/// <summary>
-		/// The flag starts set, so the first non-continuous query returns false until a serial line
-		/// clears it.
+		/// The flag starts clear, so the button is released until a serial line presses it.
 		/// </summary>
-		private bool _premido = true;
+		private bool _premido = false;
 		public Botao (string nome)
 		{
 			_nome = nome;
 		}
 		/// <summary>
-		/// Returns false only when the flag is set and cliqueContinuo is false. Every true result
-		/// sets the flag, so repeated non-continuous calls return false until Atualizar(false)
-		/// clears it.
+		/// Returns true only while the flag is set. A non-continuous query clears it, so it returns
+		/// true once per press; a continuous one returns true on every query until Atualizar(false).
 		/// </summary>
 		public bool Premido (bool cliqueContinuo)
 		{
-			if (_premido && !cliqueContinuo) {
+			if (!_premido) {
 				return false;
 			}
-			Atualizar (true);
+			if (!cliqueContinuo)
+				Atualizar (false);
 			return true;
 		}
 		public void Atualizar(bool premir)

@@ -1,7 +1,7 @@
 /*
  * The serial controller, through a pseudo-terminal pair from socat in the device's place: the first
  * analog line connects it, which answers "w", its axes turn the menu's piece, and a button line
- * submits the selected menu button.
+ * of 1 submits the selected menu button, one of 0 does not.
  */
 using System.Diagnostics;
 using Xunit;
@@ -41,8 +41,14 @@ public class ComandoSerieTestes
             partida.Escrever("mostrar Peca");
             Assert.DoesNotContain("rot (0.00, 0.00, 0.00)", partida.Esperar("Peca (ativo)").Last());
 
-            // The controller's buttons report 0 while pressed.
+            // A button line of 0 releases it and does not submit; 1 presses it.
             dispositivo.Write("digitalA1_0\n"u8);
+            dispositivo.Flush();
+            await Task.Delay(300);
+            partida.Escrever("esperar 0.1");
+            partida.Escrever("mostrar SISTEMA(Clone)");
+            Assert.DoesNotContain("cena carregada: MenuSelecaoMapa", partida.Esperar("SISTEMA(Clone) (ativo)"));
+            dispositivo.Write("digitalA1_1\n"u8);
             dispositivo.Flush();
             await Task.Delay(300);
             partida.Escrever("esperar 0.1");
