@@ -53,6 +53,7 @@ namespace UnityEngine.Events
         [NonSerialized] private List<UnityAction> _ouvintes = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => _ouvintes.Add(call);
+        public void RemoveListener(UnityAction call) => _ouvintes.Remove(call);
 
         public void Invoke()
         {

@@ -54,7 +54,7 @@ namespace UnityEngine
             return null;
         }
 
-        private static void Mensagem(MonoBehaviour m, string nome, params object[] argumentos)
+        internal static void Mensagem(MonoBehaviour m, string nome, params object[] argumentos)
         {
             MethodInfo metodo = Metodo(m.GetType(), nome, argumentos.Length);
             if (metodo != null)

@@ -1,8 +1,9 @@
 /*
  * Stand-in for Unity's object model: Object (names, Instantiate, Destroy, FindObjectOfType, the
  * destroyed-equals-null comparison), GameObject with its components and active state, Component,
- * Behaviour and MonoBehaviour (coroutines). Instantiate deep-copies a hierarchy with the serialized
- * fields of its components and remaps references inside the copy, as Unity does with prefabs.
+ * Behaviour and MonoBehaviour (coroutines, OnDestroy once awake). Instantiate deep-copies a
+ * hierarchy with the serialized fields of its components and remaps references inside the copy, as
+ * Unity does with prefabs.
  */
 using System;
 using System.Collections;
@@ -154,6 +155,8 @@ namespace UnityEngine
                 c.gameObject._componentes.Remove(c);
                 c._destruido = true;
                 Motor.PararCorrotinas(c);
+                if (c is MonoBehaviour m && m._acordado)
+                    Motor.Mensagem(m, "OnDestroy");
             }
             else
                 obj._destruido = true;
@@ -285,6 +288,8 @@ namespace UnityEngine
             {
                 c._destruido = true;
                 Motor.PararCorrotinas(c);
+                if (c is MonoBehaviour m && m._acordado)
+                    Motor.Mensagem(m, "OnDestroy");
             }
             Motor.vivos.Remove(this);
         }
