@@ -70,6 +70,11 @@ public class Janela : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+    }
+
     private void Update()
     {
         // Completes a hide that AnimarOcultar deferred, once the mouse button is released.

@@ -110,6 +110,11 @@ public class Jogador : MonoBehaviour
         _alturaCamaraMAX = SistemaJogo.instancia.alturaCamaraMAX;
     }
 
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+    }
+
     public void AnimarCorAviso(Color32 cor, float intervalo, float atraso)
     {
         _ecraJogo.AlterarCorVelocimetro(cor, intervalo, atraso);

@@ -81,6 +81,11 @@ public class JogadorSelecao : MonoBehaviour
         PassarCor(-1);
     }
 
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+    }
+
     private void VerifTeclas()
     {
         if (!ativo)

@@ -78,6 +78,11 @@ public class MPerguntas : MonoBehaviour
         TesteSerial.aoReceberDados.AddListener(VerifTeclas);
     }
 
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+    }
+
     private void VerifTeclas()
     {
 

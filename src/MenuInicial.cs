@@ -59,6 +59,11 @@ private void Start()
     
 }
 
+private void OnDestroy()
+{
+    TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+}
+
 private void VerifTeclas()
 {
     // Back always tries the previous scene; in the main menu it also closes the options window if

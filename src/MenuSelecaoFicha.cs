@@ -52,6 +52,11 @@ public class MenuSelecaoFicha : MonoBehaviour
         
     }
 
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+    }
+
     private void Update()
     {
         RectTransform rect1 = _selecoesJog[0].GetComponent<RectTransform>();

@@ -54,6 +54,11 @@ public class MenuSelecaoMapa : MonoBehaviour
         TesteSerial.aoReceberDados.AddListener(VerifTeclas);
     }
 
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+    }
+
     private void InicMapa() { Sistema.instancia.jogo = new InfoJogo(); }
     
     private void VerifTeclas()

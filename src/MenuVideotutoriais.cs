@@ -30,6 +30,10 @@ public class MenuVideotutoriais : MonoBehaviour
         PassarVideo(0);
         TesteSerial.aoReceberDados.AddListener(VerifTeclas);
     }
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+    }
     private void VerifTeclas()
     {
         if (TesteSerial.DevEixo("Horizontal").Premido(out _direcaoH))
