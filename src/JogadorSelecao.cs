@@ -259,20 +259,27 @@ public class JogadorSelecao : MonoBehaviour
     {
         List<CorFicha> nvLCores = _menuSelecaoFicha.cores;
         // Frees the current colour before rotating, so another player can take it.
-        _menuSelecaoFicha.cores[_indiceCor].usada = false;
+        if (_corSel != null)
+            _corSel.usada = false;
 
-        // Esq moves the last colour to the front and Dir moves the first to the end. With
-        // A,B,C,D,E and C in slot 2, Esq leaves B there and Dir leaves D.
-        if (direcao == "Esq")
+        // Esq moves the last colour to the front and Dir moves the first to the end, again while
+        // the colour in the slot is held by another player. With A,B,C,D,E and C in slot 2, Esq
+        // leaves B there and Dir leaves D.
+        do
         {
-            _menuSelecaoFicha.cores.Insert(0, nvLCores[nvLCores.Count - 1]);
-            _menuSelecaoFicha.cores.RemoveAt(nvLCores.Count - 1);
-        }
-        else if (direcao == "Dir")
-        {
-            _menuSelecaoFicha.cores.Add(nvLCores[0]);
-            _menuSelecaoFicha.cores.RemoveAt(0);
-        }
+            if (direcao == "Esq")
+            {
+                _menuSelecaoFicha.cores.Insert(0, nvLCores[nvLCores.Count - 1]);
+                _menuSelecaoFicha.cores.RemoveAt(nvLCores.Count - 1);
+            }
+            else if (direcao == "Dir")
+            {
+                _menuSelecaoFicha.cores.Add(nvLCores[0]);
+                _menuSelecaoFicha.cores.RemoveAt(0);
+            }
+            else
+                break;
+        } while (nvLCores[_indiceCor].usada);
 
         _corSel = nvLCores[_indiceCor];
         // Marks the new slot-2 colour as held and passes the list back through AtCores.
