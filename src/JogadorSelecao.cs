@@ -197,14 +197,15 @@ public class JogadorSelecao : MonoBehaviour
 
         bool avisado = false;
 
+        // A piece whose bool for this direction is still set is mid-slide. AnimFicha clears the
+        // bool on state exit, and until then the move is refused here, before anything changes.
+        foreach (Ficha fichaSel in _lFicha)
+            if (fichaSel.ficha.GetBool(estado))
+                return;
+
         foreach (Ficha fichaSel in _lFicha)
         {
             Animator animFicha = fichaSel.ficha;
-
-            // A piece whose bool for this direction is still set is mid-slide. AnimFicha clears
-            // the bool on state exit, and until then the move is refused here.
-            if (animFicha.GetBool(estado))
-                return;
 
             _indiceSel = nvIndice;
             MeshRenderer corpoFicha = DevMalhaPorNome("Corpo", fichaSel);
