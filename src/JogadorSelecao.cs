@@ -251,8 +251,10 @@ public class JogadorSelecao : MonoBehaviour
 
     private void PassarCor(int valor)
     {
-        // Fires the colour carousel trigger and steps to the next colour no player holds.
-        _animCores.SetTrigger(valor < 0 ? "Esq" : "Dir");
+        // Fires the colour carousel trigger and steps to the next colour no player holds; a zero
+        // step fires none and keeps the colour.
+        if (valor != 0)
+            _animCores.SetTrigger(valor < 0 ? "Esq" : "Dir");
         StartCoroutine(VerifCorEscolhida(valor));
     }
 
