@@ -78,7 +78,7 @@ public class MenuVideotutoriais : MonoBehaviour
             tempo += Time.deltaTime;
             yield return null;
         }
-
+        _tTLegendas.transform.localPosition = new Vector2(0, somaY);
     }
 
     /// <summary>
