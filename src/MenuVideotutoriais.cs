@@ -24,6 +24,7 @@ public class MenuVideotutoriais : MonoBehaviour
     private int _indiceSel;
     private int _direcaoH;
     private bool _barraBotoesVisivel;
+    private Coroutine _animTitulo;
 
     private void Start()
     {
@@ -116,7 +117,10 @@ public class MenuVideotutoriais : MonoBehaviour
         _leitor.clip = null;
         _leitor.clip = _videos[_indiceSel];
         ColocarTextoVideo(_videos[_indiceSel]);
-        StartCoroutine(AnimTituloTemporizada(1));
+        // A new clip restarts the title's second, so an earlier clip's timer doesn't hide it early.
+        if (_animTitulo != null)
+            StopCoroutine(_animTitulo);
+        _animTitulo = StartCoroutine(AnimTituloTemporizada(1));
         CaixaTexto.instancia.IniciarNarrado(_videos[_indiceSel].name);
 
     }
