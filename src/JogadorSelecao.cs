@@ -81,6 +81,11 @@ public class JogadorSelecao : MonoBehaviour
         PassarCor(-1);
     }
 
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
+    }
+
     private void VerifTeclas()
     {
         if (!ativo)
@@ -192,14 +197,15 @@ public class JogadorSelecao : MonoBehaviour
 
         bool avisado = false;
 
+        // A piece whose bool for this direction is still set is mid-slide. AnimFicha clears the
+        // bool on state exit, and until then the move is refused here, before anything changes.
+        foreach (Ficha fichaSel in _lFicha)
+            if (fichaSel.ficha.GetBool(estado))
+                return;
+
         foreach (Ficha fichaSel in _lFicha)
         {
             Animator animFicha = fichaSel.ficha;
-
-            // A piece whose bool for this direction is still set is mid-slide. AnimFicha clears
-            // the bool on state exit, and until then the move is refused here.
-            if (animFicha.GetBool(estado))
-                return;
 
             _indiceSel = nvIndice;
             MeshRenderer corpoFicha = DevMalhaPorNome("Corpo", fichaSel);
@@ -245,8 +251,10 @@ public class JogadorSelecao : MonoBehaviour
 
     private void PassarCor(int valor)
     {
-        // Fires the colour carousel trigger and steps to the next colour no player holds.
-        _animCores.SetTrigger(valor < 0 ? "Esq" : "Dir");
+        // Fires the colour carousel trigger and steps to the next colour no player holds; a zero
+        // step fires none and keeps the colour.
+        if (valor != 0)
+            _animCores.SetTrigger(valor < 0 ? "Esq" : "Dir");
         StartCoroutine(VerifCorEscolhida(valor));
     }
 
@@ -254,20 +262,27 @@ public class JogadorSelecao : MonoBehaviour
     {
         List<CorFicha> nvLCores = _menuSelecaoFicha.cores;
         // Frees the current colour before rotating, so another player can take it.
-        _menuSelecaoFicha.cores[_indiceCor].usada = false;
+        if (_corSel != null)
+            _corSel.usada = false;
 
-        // Esq moves the last colour to the front and Dir moves the first to the end. With
-        // A,B,C,D,E and C in slot 2, Esq leaves B there and Dir leaves D.
-        if (direcao == "Esq")
+        // Esq moves the last colour to the front and Dir moves the first to the end, again while
+        // the colour in the slot is held by another player. With A,B,C,D,E and C in slot 2, Esq
+        // leaves B there and Dir leaves D.
+        do
         {
-            _menuSelecaoFicha.cores.Insert(0, nvLCores[nvLCores.Count - 1]);
-            _menuSelecaoFicha.cores.RemoveAt(nvLCores.Count - 1);
-        }
-        else if (direcao == "Dir")
-        {
-            _menuSelecaoFicha.cores.Add(nvLCores[0]);
-            _menuSelecaoFicha.cores.RemoveAt(0);
-        }
+            if (direcao == "Esq")
+            {
+                _menuSelecaoFicha.cores.Insert(0, nvLCores[nvLCores.Count - 1]);
+                _menuSelecaoFicha.cores.RemoveAt(nvLCores.Count - 1);
+            }
+            else if (direcao == "Dir")
+            {
+                _menuSelecaoFicha.cores.Add(nvLCores[0]);
+                _menuSelecaoFicha.cores.RemoveAt(0);
+            }
+            else
+                break;
+        } while (nvLCores[_indiceCor].usada);
 
         _corSel = nvLCores[_indiceCor];
         // Marks the new slot-2 colour as held and passes the list back through AtCores.

@@ -24,11 +24,16 @@ public class MenuVideotutoriais : MonoBehaviour
     private int _indiceSel;
     private int _direcaoH;
     private bool _barraBotoesVisivel;
+    private Coroutine _animTitulo;
 
     private void Start()
     {
         PassarVideo(0);
         TesteSerial.aoReceberDados.AddListener(VerifTeclas);
+    }
+    private void OnDestroy()
+    {
+        TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
     }
     private void VerifTeclas()
     {
@@ -74,7 +79,7 @@ public class MenuVideotutoriais : MonoBehaviour
             tempo += Time.deltaTime;
             yield return null;
         }
-
+        _tTLegendas.transform.localPosition = new Vector2(0, somaY);
     }
 
     /// <summary>
@@ -112,7 +117,10 @@ public class MenuVideotutoriais : MonoBehaviour
         _leitor.clip = null;
         _leitor.clip = _videos[_indiceSel];
         ColocarTextoVideo(_videos[_indiceSel]);
-        StartCoroutine(AnimTituloTemporizada(1));
+        // A new clip restarts the title's second, so an earlier clip's timer doesn't hide it early.
+        if (_animTitulo != null)
+            StopCoroutine(_animTitulo);
+        _animTitulo = StartCoroutine(AnimTituloTemporizada(1));
         CaixaTexto.instancia.IniciarNarrado(_videos[_indiceSel].name);
 
     }
