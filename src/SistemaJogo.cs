@@ -322,15 +322,14 @@ public class SistemaJogo : MonoBehaviour
     /// <summary>
     /// Shuffles _perguntas in place, so its order changes on every call, and copies it to key 1.
     /// Every other player's key gets a new shuffle when diferenciar is true and a copy of key 1
-    /// otherwise (key 2 always, for one player too). Copying keeps each player's list from changing
-    /// when _perguntas is shuffled again.
+    /// otherwise. Copying keeps each player's list from changing when _perguntas is shuffled again.
     /// </summary>
     private Dictionary<int, List<Pergunta>> BaralharPerguntas(Dictionary<int, List<Pergunta>> lPerguntas, bool diferenciar)
     {
         //pega nas perguntas e baralha-as e coloca no 1ºjogador e o jogador2 se diferenciar é falso a mesma lista se não ele baralha-as outra vez para ficar cada vez mais carros
         BaralharLista(_perguntas);
         lPerguntas[1] = new List<Pergunta>(_perguntas);
-        for (int j = 2; j <= Math.Max(2, lPerguntas.Count); j++)
+        for (int j = 2; j <= lPerguntas.Count; j++)
         {
             if (diferenciar)
             {
