@@ -153,10 +153,7 @@ namespace UnityEngine
             else if (obj is Component c && !(c is Transform))
             {
                 c.gameObject._componentes.Remove(c);
-                c._destruido = true;
-                Motor.PararCorrotinas(c);
-                if (c is MonoBehaviour m && m._acordado)
-                    Motor.Mensagem(m, "OnDestroy");
+                c.Destruir();
             }
             else
                 obj._destruido = true;
@@ -285,12 +282,7 @@ namespace UnityEngine
             _transform.parent?._filhos.Remove(_transform);
             _destruido = true;
             foreach (Component c in _componentes)
-            {
-                c._destruido = true;
-                Motor.PararCorrotinas(c);
-                if (c is MonoBehaviour m && m._acordado)
-                    Motor.Mensagem(m, "OnDestroy");
-            }
+                c.Destruir();
             Motor.vivos.Remove(this);
         }
     }
@@ -301,6 +293,15 @@ namespace UnityEngine
 
         public GameObject gameObject => _objeto;
         public Transform transform => _objeto.transform;
+
+        /// <summary>Marks it destroyed, stops its coroutines and tells a script that has woken OnDestroy.</summary>
+        internal void Destruir()
+        {
+            _destruido = true;
+            Motor.PararCorrotinas(this);
+            if (this is MonoBehaviour m && m._acordado)
+                Motor.Mensagem(m, "OnDestroy");
+        }
         public override string name { get => _objeto.name; set => _objeto.name = value; }
         public string tag { get => _objeto.tag; set => _objeto.tag = value; }
 
