@@ -104,7 +104,7 @@ public class MenuSelecaoFicha : MonoBehaviour
             return;
 
         _fichas = new List<InfoFicha>();
-        StreamReader sr = new StreamReader(fichPerg);
+        using StreamReader sr = new StreamReader(fichPerg);
         string linha;
         while ((linha = sr.ReadLine()) != null)
         {

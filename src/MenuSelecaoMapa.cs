@@ -193,7 +193,7 @@ public class MenuSelecaoMapa : MonoBehaviour
             return;
 
         _mapas = new List<InfoMapa>();
-        StreamReader sr = new StreamReader(fichPerg);
+        using StreamReader sr = new StreamReader(fichPerg);
         string linha;
         while ((linha = sr.ReadLine()) != null)
         {
