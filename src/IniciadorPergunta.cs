@@ -15,14 +15,14 @@ public class IniciadorPergunta : MonoBehaviour
 
     private void OnTriggerEnter(Collider outro)
     {
-        Jogador2 script = outro.GetComponent<Jogador2>();//vai buscar ao outro, o seu jogador
+        Jogador2 jogador = outro.GetComponent<Jogador2>();//vai buscar ao outro, o seu jogador
         // Colliders without a Jogador2 component are ignored.
-        if (!script)
+        if (!jogador)
         {
             return;
         }
-        script.RemPortalColidido();
-        _portal.MostrarPergunta(script.jogador1);
+        jogador.RemPortalColidido();
+        _portal.MostrarPergunta(jogador.jogador1);
     }
 
     private IEnumerator ObservarPortal(Camera camara)

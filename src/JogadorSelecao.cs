@@ -369,11 +369,11 @@ public class JogadorSelecao : MonoBehaviour
         }
     }
 
-    private MeshRenderer DevMalhaPorNome(string nomeObjeto, Ficha Ficha)
+    private MeshRenderer DevMalhaPorNome(string nomeObjeto, Ficha ficha)
     {
         // Returns the first renderer named exactly nomeObjeto, or null if none matches. Callers
         // use the result directly, so each piece prefab needs a child named Corpo.
-        foreach (MeshRenderer meshRenderer in Ficha.ficha.GetComponentsInChildren<MeshRenderer>())
+        foreach (MeshRenderer meshRenderer in ficha.ficha.GetComponentsInChildren<MeshRenderer>())
         {
             if (meshRenderer.name == nomeObjeto)
                 return meshRenderer;

@@ -373,7 +373,7 @@ public class MPerguntas : MonoBehaviour
 
         // Waits to the end of the frame so the scroll bar is reset after the new buttons have been
         // laid out.
-        StartCoroutine(Anim1());
+        StartCoroutine(ReporBarraDeslocamento());
     }
 
     public void GravarNarradoAqui()
@@ -439,10 +439,10 @@ public class MPerguntas : MonoBehaviour
             }
         }
 
-        StartCoroutine(Anim1());
+        StartCoroutine(ReporBarraDeslocamento());
     }
 
-    IEnumerator Anim1()
+    IEnumerator ReporBarraDeslocamento()
     {
         yield return new WaitForEndOfFrame();
         barraDeslocamento.value = 1;

@@ -68,18 +68,18 @@ public class MenuVideotutoriais : MonoBehaviour
         StartCoroutine(AnimLegendas(mostrar ? 91 : 65));
     }
 
-    private IEnumerator AnimLegendas(int somaY)
+    private IEnumerator AnimLegendas(int posY)
     {
         float tempo = 0;
         float tempoTotal = 0.2f;
         Vector2 posOriginal = _tTLegendas.transform.localPosition;
         while(tempo < tempoTotal)
         {
-            _tTLegendas.transform.localPosition = Vector2.Lerp(posOriginal, new  Vector2(0, somaY), tempo / tempoTotal);
+            _tTLegendas.transform.localPosition = Vector2.Lerp(posOriginal, new  Vector2(0, posY), tempo / tempoTotal);
             tempo += Time.deltaTime;
             yield return null;
         }
-        _tTLegendas.transform.localPosition = new Vector2(0, somaY);
+        _tTLegendas.transform.localPosition = new Vector2(0, posY);
     }
 
     /// <summary>
@@ -130,17 +130,17 @@ public class MenuVideotutoriais : MonoBehaviour
     /// </summary>
     private void ColocarTextoVideo(VideoClip video)
     {
-        string stringCerta = "";
+        string titulo = "";
         switch(video.name)
         {
-            case "358_0165": stringCerta = "Tutorial - Como Jogar"; break;
-            case "358_0158": stringCerta = "Sinais matemáticos"; break;
-            case "358_0159": stringCerta = "Somas entre positivos"; break;
-            case "358_0160": stringCerta = "Somas entre negativos"; break;
-            case "358_0161": stringCerta = "Somas entre negativo e positivo"; break;
-            case "358_0162": stringCerta = "Somas entre positivo e negativo"; break;
+            case "358_0165": titulo = "Tutorial - Como Jogar"; break;
+            case "358_0158": titulo = "Sinais matemáticos"; break;
+            case "358_0159": titulo = "Somas entre positivos"; break;
+            case "358_0160": titulo = "Somas entre negativos"; break;
+            case "358_0161": titulo = "Somas entre negativo e positivo"; break;
+            case "358_0162": titulo = "Somas entre positivo e negativo"; break;
         } 
-        _tTTitulo.text = stringCerta;
+        _tTTitulo.text = titulo;
     } 
     
 }

@@ -184,12 +184,12 @@ public class Sistema : MonoBehaviour
         using StreamReader ler = new StreamReader(narrado.loc);
         string lnTemp;
 
-        bool é1ªl = true;
+        bool primeiraLinha = true;
         while ((lnTemp = ler.ReadLine()) != null)
         {
-            if (é1ªl)
+            if (primeiraLinha)
             {
-                é1ªl = false;
+                primeiraLinha = false;
                 continue;
             }
             // A blank line, such as one at the end of the file, holds no question.
@@ -235,12 +235,12 @@ public class Sistema : MonoBehaviour
             {
                 continue;
             }
-            string nomeLerFoda;
+            string titulo;
             using (StreamReader leitor = new StreamReader(loc,Encoding.UTF8))
             {
-                nomeLerFoda = leitor.ReadLine().Substring(5);
+                titulo = leitor.ReadLine().Substring(5);
             }
-            lNarrados.Add(new Narrado(nome.Replace(".nar",""), nomeLerFoda, strLocTotal + cBarra.ToString() + nome));
+            lNarrados.Add(new Narrado(nome.Replace(".nar",""), titulo, strLocTotal + cBarra.ToString() + nome));
         }
     }
 

@@ -283,7 +283,7 @@ public class SistemaJogo : MonoBehaviour
         // every portal ends with 3 questions per player, one per lap. BaralharPerguntas fills the
         // key of each player.
         int nJogadores = Sistema.instancia.jogo.jogadores.Count;
-        int msPerVolta = Sistema.instancia.jogo.mapa.nVoltas;
+        int nVoltas = Sistema.instancia.jogo.mapa.nVoltas;
 
         //dicionario quem tem como chaves os indices quando 0 jogador1 e 1 jogador2
         Dictionary<int, List<Pergunta>> dicPerguntas = new Dictionary<int, List<Pergunta>>();
@@ -294,26 +294,26 @@ public class SistemaJogo : MonoBehaviour
         }
 
         //distribuiu perguntas pelos portais
-        for (int u = 0; u < msPerVolta; u++)
+        for (int u = 0; u < nVoltas; u++)
         {
             dicPerguntas = BaralharPerguntas(dicPerguntas, diferenciar);
 
             for (int i = 0; i < _portais.Length; i++)
             {
-                int suportarPortais;
+                int indPergunta;
                 if (i > _perguntas.Count - 1)
                 {
-                    suportarPortais = 0;
+                    indPergunta = 0;
                     dicPerguntas = BaralharPerguntas(dicPerguntas, diferenciar);
                 }
                 else
                 {
-                    suportarPortais = i;
+                    indPergunta = i;
                 }
 
                 for (int j = 1; j < nJogadores + 1; j++)
                 {
-                    _portais[i].AdPergunta(dicPerguntas[j][suportarPortais], j);
+                    _portais[i].AdPergunta(dicPerguntas[j][indPergunta], j);
                 }
             }
         }
