@@ -151,7 +151,7 @@ public class CaixaTexto : MonoBehaviour
         // Each line is id|text|start|end in seconds; x|Olá++mundo|1.5|4 shows two lines of text
         // from 1.5 s to 4 s. A line with fewer than four fields, such as a trailing empty one,
         // throws, and the times are parsed with the current culture.
-        foreach (string linha in Resources.Load<TextAsset>(("Narrados/" + _narradoAtual)).text.Split('\n'))
+        foreach (string linha in Resources.Load<TextAsset>("Narrados/" + _narradoAtual).text.Split('\n'))
         {
             string[] linhaSeccionada = linha.Split('|');
 

@@ -356,7 +356,7 @@ public class MPerguntas : MonoBehaviour
             // The label is set on the loaded prefab before Instantiate, so the spawned copy
             // carries the text.
             prefabPergunta.GetComponentInChildren<TextMeshProUGUI>().text = p.texto;
-            GameObject objeto = Instantiate(prefabPergunta, paiPerguntas) as GameObject;
+            GameObject objeto = Instantiate(prefabPergunta, paiPerguntas);
             _objetosPergunta.Add(objeto);
 
             objeto.GetComponent<Button>().onClick.AddListener(() =>
@@ -425,7 +425,7 @@ public class MPerguntas : MonoBehaviour
 
                 GameObject prefabSeccao = Resources.Load<GameObject>("EditorPerguntas/Perguntas/Seccao");
                 prefabSeccao.GetComponentInChildren<TextMeshProUGUI>().text = titulo;
-                GameObject objeto = Instantiate(prefabSeccao, paiPerguntas) as GameObject;
+                GameObject objeto = Instantiate(prefabSeccao, paiPerguntas);
                 // Section buttons go into the same list as question buttons, so the next view
                 // switch destroys them.
                 _objetosPergunta.Add(objeto);

@@ -12,7 +12,7 @@ public class Obstaculo : MonoBehaviour
     private void OnTriggerEnter(Collider outro)
     {
         Jogador2 jog = outro.GetComponent<Jogador2>();
-        if(!jog | atingido)
+        if(!jog || atingido)
             return;
         atingido = true;
         _animador.SetBool("VaiTe", true);

@@ -43,7 +43,7 @@ public class Portal : MonoBehaviour
     {
         // The answer order is randomized per queued question, so the same question queued on
         // several portals can show its answers in different positions.
-        p.respostas = SistemaJogo.BaralharVetor<Resposta>(p.respostas);
+        p.respostas = SistemaJogo.BaralharVetor(p.respostas);
         _iAtuais.TryAdd(nJogador, 0);
         _lPerguntas.TryAdd(nJogador, new List<Pergunta>());
         _lPerguntas[nJogador].Add(p);

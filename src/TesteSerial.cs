@@ -229,11 +229,11 @@ public class TesteSerial : MonoBehaviour
 		case "digitalB1":
 			// When the player's factor is not 1, A and B are swapped. A value of "0" releases the
 			// button; anything else presses it.
-			DevBotao(_modoCanhoto1 == 1 ? dados [0] : (dados [0] == "digitalA1" ? "digitalB1" : "digitalA1")).Atualizar (dados [1] == "0" ? false : true);
+			DevBotao(_modoCanhoto1 == 1 ? dados [0] : (dados [0] == "digitalA1" ? "digitalB1" : "digitalA1")).Atualizar (dados [1] != "0");
 			break;
 		case "digitalA2":
 		case "digitalB2":
-			DevBotao(_modoCanhoto2 == 1 ? dados [0] : (dados [0] == "digitalA2" ? "digitalB2" : "digitalA2")).Atualizar (dados [1] == "0" ? false : true);
+			DevBotao(_modoCanhoto2 == 1 ? dados [0] : (dados [0] == "digitalA2" ? "digitalB2" : "digitalA2")).Atualizar (dados [1] != "0");
 			break;
 		}
 		_eixos [4].AtEixoComando (_eixos [0].DevEixoComando () + _eixos [1].DevEixoComando ());
@@ -292,7 +292,7 @@ public class TesteSerial : MonoBehaviour
 	/// </summary>
 	private float Mapear(int valor, float limMin1, float limMax1, float limMin2, float limMax2)
 	{
-		return (float)(valor - limMin1) / (limMax1 - limMin1) * (limMax2 - limMin2) + limMin2; 
+		return (valor - limMin1) / (limMax1 - limMin1) * (limMax2 - limMin2) + limMin2; 
 	}
 	public bool reporEixos
 	{
