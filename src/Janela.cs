@@ -388,10 +388,9 @@ public class Janela : MonoBehaviour
         TMP_Dropdown pendente = _pendentes[indicePendente];
         string pendenteAtual = pendente.options[pendente.value].text;
         
-        int indicePendenteAtual = pendente.value;
         // The dropdown index is used directly on _lNarrados, which relies on the options being in
         // list order, as InicPropriedades appends them.
-        jogo.narrado = _lNarrados[indicePendenteAtual];
+        jogo.narrado = _lNarrados[pendente.value];
 
         // The caption shows at most eight characters, so Matemática Base 1 becomes Matemáti...
         if (pendenteAtual.Length > 8)

@@ -407,8 +407,6 @@ public class Jogador : MonoBehaviour
         // Locks this player's input and movement while the piece eases toward destino each frame,
         // turning to face it.
         _movimBloqueadoSN = true;
-        Vector3 newDestino = _fichaExemplo.position;
-        newDestino.x = destino.position.x;
         while (_fichaExemplo.position.x < destino.position.x - 0.4 || _fichaExemplo.position.x > destino.position.x + 0.4)
         {
             _fichaExemplo.position = Vector3.Lerp(_fichaExemplo.position, destino.position, 2 * Time.fixedDeltaTime);

@@ -57,12 +57,6 @@ public class MenuSelecaoFicha : MonoBehaviour
         TesteSerial.aoReceberDados.RemoveListener(VerifTeclas);
     }
 
-    private void Update()
-    {
-        RectTransform rect1 = _selecoesJog[0].GetComponent<RectTransform>();
-        Vector2 pos1 = rect1.anchoredPosition;
-    }
-
     public void AtCores(List<CorFicha> cores)
     {
         this.cores = new List<CorFicha>(cores);
@@ -113,7 +107,6 @@ public class MenuSelecaoFicha : MonoBehaviour
             string[] divInfo = linha.Split('|');
             _fichas.Add(new InfoFicha(divInfo[1], divInfo[2], divInfo[3]));
         }
-        sr.Close();
     }
     public bool ProcurarCorNosJogadores(int indice)
     {

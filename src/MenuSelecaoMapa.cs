@@ -204,6 +204,5 @@ public class MenuSelecaoMapa : MonoBehaviour
                 Resources.Load<Sprite>("Imagens/Mapas/"+divInfo[2]),
                 divInfo[3], divInfo[4], divInfo[5], int.Parse(divInfo[6])));
         }
-        sr.Close();
     }
 }

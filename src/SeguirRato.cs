@@ -15,7 +15,6 @@ public class SeguirRato : MonoBehaviour
 private IEnumerator AnimSeguirRato()
 { 
     yield return new WaitForSeconds(0.3f);
-    Vector3 posOrigTra = this.transform.position;
     Vector2 output = Vector2.zero;
     Vector2 posNova = default;
     

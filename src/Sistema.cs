@@ -202,15 +202,13 @@ public class Sistema : MonoBehaviour
             Resposta[] lRespostas = new Resposta[lsPerseResp.Length-3];
             for (int i = 2; i < lsPerseResp.Length-1; i++)
             {
-                string strTemp = lsPerseResp[i];
                 // A leading '*' is removed from the text and makes the answer correct; an empty
                 // answer is a wrong one.
-                lRespostas[i-2] = strTemp.StartsWith('*') ? new Resposta(lsPerseResp[i].Substring(1),true) : new Resposta(lsPerseResp[i],false);
+                lRespostas[i-2] = lsPerseResp[i].StartsWith('*') ? new Resposta(lsPerseResp[i].Substring(1),true) : new Resposta(lsPerseResp[i],false);
             }
 
             lPerguntas.Add(new Pergunta(lsPerseResp[1], lRespostas));
         }
-        ler.Close();
         return true;
     }
 

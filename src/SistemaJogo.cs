@@ -7,7 +7,6 @@
  * keys that return to the menu or reload the scene. MostrarFimJogo fills the podium images and
  * plays the end animations.
  */
-using Math = System.Math;
 using UnityEngine;
 using TMPro;
 using System;
@@ -424,8 +423,7 @@ public class SistemaJogo : MonoBehaviour
 
             yield return new WaitForFixedUpdate();
             tempo -= Time.fixedDeltaTime;
-            string strTempo = ((int)tempo).ToString();
-            _tTContagem.text = strTempo;
+            _tTContagem.text = ((int)tempo).ToString();
         } while (tempo > tEspera);
 
         _tTContagem.text = "Vai!";
