@@ -12,9 +12,9 @@ using System.Collections.Generic;
 public class Portal : MonoBehaviour
 {
     [SerializeField]
-    private TextMeshPro[] _textosJ1 = new TextMeshPro[3];
+    private TextMeshPro[] _textosJ1 = new TextMeshPro[NUMERO_RESPOSTAS];
     [SerializeField]
-    private TextMeshPro[] _textosJ2 = new TextMeshPro[3];
+    private TextMeshPro[] _textosJ2 = new TextMeshPro[NUMERO_RESPOSTAS];
     [SerializeField]
     private int _indice;
 

@@ -222,7 +222,7 @@ public class Sistema : MonoBehaviour
     public void LerSeccoes(out List<Narrado> lNarrados)
     {
         char cBarra = Path.DirectorySeparatorChar;
-        string strLocTotal = (Application.dataPath + "/Recursos/Narrados_P/").Replace('/',cBarra);
+        string strLocTotal = (Application.dataPath + MPerguntas.LOC_BASE).Replace('/',cBarra);
         string[] lSeccoes = Directory.GetFiles(strLocTotal);
         lNarrados = new List<Narrado>();
 
