@@ -261,14 +261,14 @@ public class SistemaJogo : MonoBehaviour
             return;
         }
 
-        //perguntas devem ser distribuidas como a task diz
+        //perguntas distribuidas pelos portais
         AdPerguntas();
 
         StartCoroutine(AnimContagem());
     }
 
     /// <summary>
-    /// coloca as perguntas como indicado na task
+    /// coloca as perguntas nos portais
     /// </summary>
     private void AdPerguntas()
     {
