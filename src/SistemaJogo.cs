@@ -469,11 +469,11 @@ public class SistemaJogo : MonoBehaviour
     {
         if (mostrar)
         {
-            List<Jogador> lPocicâoJogadores = _meta.podio;
+            List<Jogador> lPosicaoJogadores = _meta.podio;
             for (int i = 0; i < Mathf.Min(Jogador.jogadores.Count,3); i++)
             {
                 Jogador jogDaVez = Jogador.jogadores[i];
-                _imagensJogadorEcra[i].AtImagemJogador(lPocicâoJogadores.IndexOf(jogDaVez),"<#"+ColorUtility.ToHtmlStringRGB(jogDaVez.cor)+">Jogador " + jogDaVez.nJogador,jogDaVez.sEstatisticas);
+                _imagensJogadorEcra[i].AtImagemJogador(lPosicaoJogadores.IndexOf(jogDaVez),"<#"+ColorUtility.ToHtmlStringRGB(jogDaVez.cor)+">Jogador " + jogDaVez.nJogador,jogDaVez.sEstatisticas);
             }
             StartCoroutine(AnimFimJogo(mostrar));
         }
