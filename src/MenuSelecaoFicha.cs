@@ -93,12 +93,12 @@ public class MenuSelecaoFicha : MonoBehaviour
         char sl = Path.DirectorySeparatorChar;
         // Reads Application.dataPath/Recursos/<fic>; if the file is missing it returns and leaves
         // _fichas as it was.
-        string fichPerg = Application.dataPath + sl + LOC_BASE + sl + fic;
-        if (!File.Exists(fichPerg))
+        string locFicheiro = Application.dataPath + sl + LOC_BASE + sl + fic;
+        if (!File.Exists(locFicheiro))
             return;
 
         _fichas = new List<InfoFicha>();
-        using StreamReader sr = new StreamReader(fichPerg);
+        using StreamReader sr = new StreamReader(locFicheiro);
         string linha;
         while ((linha = sr.ReadLine()) != null)
         {

@@ -112,7 +112,6 @@ public class MenuSelecaoMapa : MonoBehaviour
 
         // The loop stops while its last lerp fraction is still below 1, so this pass snaps each
         // icon exactly onto its target.
-        tIndice = 0;
         for(int i = 0; i < _microMapas.Length; i++)
         {
             if(valor > 0)
@@ -188,12 +187,12 @@ public class MenuSelecaoMapa : MonoBehaviour
     {
         char sl = Path.DirectorySeparatorChar;
 
-        string fichPerg = Application.dataPath + sl + LOC_BASE + sl + fic;
-        if (!File.Exists(fichPerg))
+        string locFicheiro = Application.dataPath + sl + LOC_BASE + sl + fic;
+        if (!File.Exists(locFicheiro))
             return;
 
         _mapas = new List<InfoMapa>();
-        using StreamReader sr = new StreamReader(fichPerg);
+        using StreamReader sr = new StreamReader(locFicheiro);
         string linha;
         while ((linha = sr.ReadLine()) != null)
         {

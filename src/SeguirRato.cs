@@ -35,13 +35,13 @@ private IEnumerator AnimSeguirRato()
         }
         else
         {
-            Vector3 posOrigRot = this.transform.position;
+            Vector3 posOrig = this.transform.position;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(_canvas.transform as RectTransform, Input.mousePosition, _canvas.worldCamera, out output);
             // The canvas point is scaled 4x on x and 7x on y, then taken 40% of the way from the
             // object's position; LookAt treats the result as a world point.
             output.x*= 4;
             output.y*= 7;
-            posNova = Vector2.Lerp(posOrigRot, output, 0.4f);
+            posNova = Vector2.Lerp(posOrig, output, 0.4f);
             this.transform.LookAt(posNova);
         }
         yield return new WaitForEndOfFrame();
