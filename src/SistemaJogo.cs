@@ -284,7 +284,7 @@ public class SistemaJogo : MonoBehaviour
         int nJogadores = Sistema.instancia.jogo.jogadores.Count;
         int nVoltas = Sistema.instancia.jogo.mapa.nVoltas;
 
-        //dicionario quem tem como chaves os indices quando 0 jogador1 e 1 jogador2
+        //dicionario que tem como chaves os numeros dos jogadores: 1 jogador1, 2 jogador2
         Dictionary<int, List<Pergunta>> dicPerguntas = new Dictionary<int, List<Pergunta>>();
         //foi criado para adicionar facilmente mais jogadores:
         for (int i = 1; i < nJogadores + 1; i++)
